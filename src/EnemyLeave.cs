@@ -1,0 +1,6 @@
+/// <summary>
+/// All behaviour comes from RandomAnimState; this type only names the leave state.
+/// </summary>
+public class EnemyLeave : RandomAnimState
+{
+}
