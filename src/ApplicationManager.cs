@@ -461,7 +461,7 @@ public class ApplicationManager : MonoBehaviour
 	/// an async load. Later requests only raise the count and are called back at once with the
 	/// stored screen.
 	/// </summary>
-	public void LoadStaticScreen( ApplicationConfig.SCREEN i_Screen, Callback<BaseScreen> i_Callback )
+	public void LoadStaticScreen( ApplicationConfig.SCREEN i_Screen, Callback<BaseScreen> i_Callback = null )
 	{
 		//Esse if é para diminuir o número de prefab carregado de npc que são iguais e de outros static screens
 		if( !m_ListStaticScreens.ContainsKey( i_Screen ) )

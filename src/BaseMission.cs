@@ -97,7 +97,7 @@ public abstract class BaseMission
             // The value is localized only when a manager exists and localization is on. Otherwise
             // the stored key is returned as is.
             if (MissionManager.Instance != null && MissionManager.Instance.m_UseLocalization)
-                return Language.Get(name);
+                return LocalizationManager.Instance.GetString(name);
             return name;
         }
         set { name = value; }
@@ -123,7 +123,7 @@ public abstract class BaseMission
                 retVal = m_SecretDescription;
 
             if (MissionManager.Instance != null  && MissionManager.Instance.m_UseLocalization)
-                return Language.Get(retVal);
+                return LocalizationManager.Instance.GetString(retVal);
             return retVal;
         }
         set { description = value; }
@@ -139,7 +139,7 @@ public abstract class BaseMission
                 retVal = m_SecretDescription;
 
             if (MissionManager.Instance != null && MissionManager.Instance.m_UseLocalization)
-                return Language.Get(retVal);
+                return LocalizationManager.Instance.GetString(retVal);
             return retVal;
         }
         set { m_EarnedDescription = value; }

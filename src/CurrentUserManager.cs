@@ -84,6 +84,10 @@ public class CurrentUserManager : MonoBehaviour
 
         public static void Write(InventoryData i_Info, string i_Path)
         {
+            using (BinaryWriter writer = new BinaryWriter(File.Create(i_Path)))
+            {
+                i_Info.WriteBinary(writer);
+            }
         }
     }
         private string m_UserName;

@@ -318,11 +318,12 @@ public class GlobalStat : ISbkSerializable
 
 	
 	/// <summary>
-	/// Overwrites only the fields it reads. Version, equipped state and the icon, trail and hit-FX
-	/// fields keep their current values.
+	/// Overwrites only the fields it reads, the version first. Equipped state and the icon, trail
+	/// and hit-FX fields keep their current values.
 	/// </summary>
 	public ISbkSerializable ReadBinary (BinaryReader aInput)
 	{
+		SbkSerializer<int>.Read(aInput, out m_Version);
 		int j;
 		// The cast is unchecked: an int outside the enum range yields a NATION value with no name.
 		SbkSerializer<int>.Read(aInput, out j);
@@ -362,6 +363,9 @@ public class GlobalStat : ISbkSerializable
 	
 	public static void Write (GlobalStat i_Stat, string i_Path)
 	{
+		using (BinaryWriter writer = new BinaryWriter(File.Create(i_Path))) {
+			i_Stat.WriteBinary(writer);
+		}
 	}
 
 	

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using ApplicationConfig;
+using static ApplicationConfig;
 
 
 /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-using ApplicationConfig;
+using static ApplicationConfig;
 
 
 /// <summary>

@@ -155,6 +155,9 @@ public class PartItem : AbstractStatInfo
 	
 	public static void Write (PartItem i_Info, string i_Path)
 	{
+		using (BinaryWriter writer = new BinaryWriter(File.Create(i_Path))) {
+			i_Info.WriteBinary(writer);
+		}
 	}
 	
 	
