@@ -353,7 +353,7 @@ public class MissionManager : BaseManager
     {
         get
         {
-            return 0;
+            return m_MissionsList.Values.Where(m => m.Unlocked).Sum(m => m.Points);
         }
     }
 
@@ -364,7 +364,7 @@ public class MissionManager : BaseManager
     {
         get
         {
-            return 0;
+            return m_MissionsList.Values.Where(m => !m.Secret).Sum(m => m.Points);
         }
     }
 
@@ -375,7 +375,7 @@ public class MissionManager : BaseManager
     {
         get
         {
-            return 0;
+            return m_MissionsList.Values.Count(m => m.Unlocked && !m.Secret);
         }
     }
 
@@ -386,7 +386,7 @@ public class MissionManager : BaseManager
     {
         get
         {
-            return 0;
+            return m_MissionsList.Values.Count(m => !m.Secret);
         }
     }
 
@@ -538,6 +538,7 @@ public class MissionManager : BaseManager
                     current.IsAvailable = true;
                     current.Slot = i_SlotToChoose;
                     m_ActiveMissions[i_SlotToChoose] = current;
+                    break;
                 }
             }
 
