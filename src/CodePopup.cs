@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using DragonRevolt;
 using UnityEngine;
 
 /// <summary>

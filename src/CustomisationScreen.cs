@@ -282,9 +282,9 @@ LoaderManager.Instance.Launch(ApplicationConfig.GAMESTATE.InMainMenu);
 	
 	public void Button_Play_OnClick()
 	{
-		// Play only goes ahead when the item part is neither BASIC nor LOCK. Otherwise a popup
-		// asks for a valid selection, and nothing is saved or loaded.
-		if(m_ItemPartDisplay.GetCurrentState() != ItemPartDisplay.PART_STATE.BASIC && m_ItemPartDisplay.GetCurrentState() != ItemPartDisplay.PART_STATE.LOCK)
+		// Play only goes ahead when the item part is neither UNLOCK (not bought) nor LOCK.
+		// Otherwise a popup asks for a valid selection, and nothing is saved or loaded.
+		if(m_ItemPartDisplay.GetCurrentState() != ItemPartDisplay.PART_STATE.UNLOCK && m_ItemPartDisplay.GetCurrentState() != ItemPartDisplay.PART_STATE.LOCK)
 		{
 			// The profile is saved and equipment refreshed before the level load starts.
 			ProfileManager.Instance.SaveUserFiles();

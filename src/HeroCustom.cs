@@ -52,4 +52,37 @@ public class HeroCustom : MonoBehaviour
 			m_CurrentAnimator.SetFloat("MenuPose", 0f);
 		}
 	}
+
+	/// <summary>
+	/// Menu pose showing the sword: pose 1.
+	/// </summary>
+	public void SetMenuAnimSword()
+	{
+		if (m_CurrentAnimator != null)
+		{
+			m_CurrentAnimator.SetFloat("MenuPose", 1f);
+		}
+	}
+
+	/// <summary>
+	/// Menu pose showing the shield: pose 2.
+	/// </summary>
+	public void SetMenuAnimShield()
+	{
+		if (m_CurrentAnimator != null)
+		{
+			m_CurrentAnimator.SetFloat("MenuPose", 2f);
+		}
+	}
+
+	/// <summary>
+	/// Menu pose showing the flag: pose 3.
+	/// </summary>
+	public void SetMenuAnimFlag()
+	{
+		if (m_CurrentAnimator != null)
+		{
+			m_CurrentAnimator.SetFloat("MenuPose", 3f);
+		}
+	}
 }

@@ -53,10 +53,26 @@ public class NotificationManager : MonoBehaviour
 		}
 	}
 
+	public void Finish(AbstractNotification i_Notification)
+	{
+		m_Queue.Dequeue();
+		if (m_Queue.Count > 0)
+		{
+			Show(m_Queue.Peek());
+		}
+	}
+
 	/// <summary>
-	/// Puts a message on screen; the on-screen toast comes with the screens.
+	/// Puts a message on screen: loads the prefab Notifications/<m_Type>, makes a copy of it and
+	/// hands it the message (still the head of the queue when the load calls back).
 	/// </summary>
 	void Show(MessageDisplay i_Message)
 	{
+		Data.Load("Notifications", i_Message.m_Type.ToString(), typeof(GameObject), OnNotificationLoaded);
+	}
+
+	void OnNotificationLoaded(string i_ID, Object i_Prefab)
+	{
+		(Instantiate(i_Prefab) as GameObject).GetComponent<AbstractNotification>().SetInfosNotification(m_Queue.Peek());
 	}
 }

@@ -77,10 +77,10 @@ public class ProgressPopup : BasePopup
 
     #region OtherMethods
     /// <summary>
-    /// Not an override of SetInfoPopup, so it has to be called by name; a wrong info type leaves
+    /// Called with the info given to PopupManager.ShowGenericPopup; a wrong info type leaves
     /// the bar with no callback.
     /// </summary>
-    public void SetInfosPopupMessage(PopupManager.SetInfoPopup info)
+    public override void SetInfoPopup(PopupManager.SetInfoPopup info)
     {
         try
         {

@@ -1,4 +1,3 @@
-using DragonRevolt;
 using UnityEngine;
 
 /// <summary>

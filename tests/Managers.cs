@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// The managers that hold the player's data, on one object, as the start scene holds them; the
-/// profile is selected as the studio splash selects it.
+/// The start scene's managers that hold the player's data; the profile is selected as the studio
+/// splash selects it.
 /// </summary>
 public static class Managers
 {
@@ -37,22 +37,8 @@ public static class Managers
 
 	public static GameObject Create()
 	{
-		GameObject l_Root = new GameObject("Managers");
-		l_Root.AddComponent<ProfileManager>();
-		l_Root.AddComponent<ResourcesManager>();
-		l_Root.AddComponent<LocalizationManager>();
-		l_Root.AddComponent<FabricManagerExt>();
-		l_Root.AddComponent<NotificationManager>();
-		l_Root.AddComponent<OptionsManager>();
-		l_Root.AddComponent<MissionManager>().m_MissionDataConfig = l_Root.AddComponent<MissionConfigXMLResources>();
-		CurrentUserManager l_User = l_Root.AddComponent<CurrentUserManager>();
-		l_User.m_RefCurrentHero = new TextAsset[4];
-		for (int i = 0; i < 4; i++)
-		{
-			l_User.m_RefCurrentHero[i] = Resources.Load("Info/Heroes/" + (GlobalStat.NATION)i) as TextAsset;
-		}
-		l_User.m_PathBaseSword = "Info/Items";
-		l_User.m_NameBaseSword = "BaseSword";
+		GameObject l_Root = ApplicationLauncher.CreateManagers();
+		l_Root.SetActive(true);
 		Host.Frame();
 		ProfileManager.Instance.InitProfileManager();
 		ProfileManager.Instance.SelectProfile("Guess");

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -99,11 +100,21 @@ namespace UnityEngine
 		#endregion
 
 		#region Frames
-		// Destroys everything and starts again from time 0; the path settings are kept.
+		// Destroys everything, newest first, and starts again from time 0; the path settings are
+		// kept. As on quit, an exception in an OnDestroy is logged and the teardown goes on.
 		public static void Reset()
 		{
-			foreach (GameObject l_Object in s_Roots.ToArray())
-				DestroyNow(l_Object);
+			foreach (GameObject l_Object in Enumerable.Reverse(s_Roots.ToArray()))
+			{
+				try
+				{
+					DestroyNow(l_Object);
+				}
+				catch (Exception l_Exception)
+				{
+					Debug.Log(l_Exception);
+				}
+			}
 			s_Roots.Clear();
 			s_PendingDestroy.Clear();
 			s_Routines.Clear();

@@ -91,7 +91,7 @@ namespace UnityEngine
 			}
 		}
 
-		static Type FindType(string i_Name)
+		internal static Type FindType(string i_Name)
 		{
 			foreach (Assembly l_Assembly in AppDomain.CurrentDomain.GetAssemblies())
 			{

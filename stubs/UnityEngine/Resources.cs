@@ -12,8 +12,9 @@ namespace UnityEngine
 		}
 
 		// Under <dataPath>/Resources, then the Resources folder beside the program: .txt, .xml and
-		// .bytes give a TextAsset, .prefab a prefab view (the same object each time). Null when
-		// nothing is found or it is not of the type.
+		// .bytes give a TextAsset, .prefab a prefab view (the same object each time), .asset a blank
+		// placeholder asset of the type it names (missing art). Null when nothing is found or it is
+		// not of the type.
 		public static Object Load(string i_Path, Type i_Type)
 		{
 			Object l_Found = Find(i_Path);
@@ -32,6 +33,12 @@ namespace UnityEngine
 						return new TextAsset { name = Path.GetFileName(i_Path), bytes = File.ReadAllBytes(l_File + l_Extension), text = File.ReadAllText(l_File + l_Extension) };
 				if (File.Exists(l_File + ".prefab"))
 					return Prefab.s_Cache[i_Path] = Prefab.Load(l_File + ".prefab");
+				if (File.Exists(l_File + ".asset"))
+				{
+					Object l_Asset = (Object)Activator.CreateInstance(Prefab.FindType(File.ReadAllText(l_File + ".asset").Trim()));
+					l_Asset.name = Path.GetFileName(i_Path);
+					return l_Asset;
+				}
 			}
 			return null;
 		}

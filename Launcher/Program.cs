@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game in the console. Each line of standard input is a touch: a handler name taps the
+/// button wired to it on the top popup or screen (one optional argument), `back` presses the
+/// Android back key, `type TEXT` types into the text field. After each line the open screen, popups
+/// and visible texts are printed. End of input or Application.Quit ends it.
+/// </summary>
+public static class Program
+{
+	const float START_SECONDS = 10f;
+	const float LINE_SECONDS = 3f;
+
+	public static int Main()
+	{
+		ApplicationLauncher.CreateScene();
+		Host.RunSeconds(START_SECONDS);
+		Print();
+		string l_Line;
+		while (!Host.QuitRequested && (l_Line = Console.ReadLine()) != null)
+		{
+			Console.WriteLine("> " + l_Line);
+			if (Touch(l_Line.Trim()))
+			{
+				Host.RunSeconds(LINE_SECONDS);
+			}
+			Print();
+		}
+		return 0;
+	}
+
+	/// <summary>The root objects of the open popups (top last) or, with none open, of the screens.</summary>
+	public static List<GameObject> Targets()
+	{
+		List<GameObject> l_Popups = Host.Roots.Where(o => o.GetComponent<BasePopup>() != null).ToList();
+		return l_Popups.Count > 0 ? new List<GameObject> { PopupManager.Instance.TopPopup.gameObject } : Host.Roots.Where(o => o.GetComponent<BaseScreen>() != null).ToList();
+	}
+
+	public static bool Touch(string i_Line)
+	{
+		string[] l_Words = i_Line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (l_Words.Length == 0)
+		{
+			return false;
+		}
+		if (l_Words[0] == "back")
+		{
+			Host.PressKey(KeyCode.Escape);
+			return true;
+		}
+		if (l_Words[0] == "type")
+		{
+			UITextField l_Field = Targets().SelectMany(o => o.GetComponentsInChildren<UITextField>()).LastOrDefault();
+			if (l_Field != null)
+			{
+				l_Field.Text = l_Words.Length > 1 ? l_Words[1] : string.Empty;
+				return true;
+			}
+			Console.WriteLine("no text field");
+			return false;
+		}
+		string l_Argument = l_Words.Length > 1 ? l_Words[1] : null;
+		foreach (GameObject l_Target in Enumerable.Reverse(Targets()))
+		{
+			UIButton l_Button = l_Target.GetComponentsInChildren<UIButton>().FirstOrDefault(b => b.methodToInvoke == l_Words[0]);
+			if (l_Button != null)
+			{
+				l_Button.Tap(l_Argument);
+				return true;
+			}
+			UIStateToggleBtn l_Toggle = l_Target.GetComponentsInChildren<UIStateToggleBtn>().FirstOrDefault(b => b.methodToInvoke == l_Words[0]);
+			if (l_Toggle != null)
+			{
+				l_Toggle.Tap(l_Argument);
+				return true;
+			}
+		}
+		Console.WriteLine("no button wired to " + l_Words[0]);
+		return false;
+	}
+
+	static void Print()
+	{
+		if (ApplicationManager.Instance != null)
+		{
+			Console.WriteLine("screen: " + ApplicationManager.Instance.CurrentScreen);
+		}
+		foreach (GameObject l_Root in Host.Roots.Where(o => o.GetComponent<BaseScreen>() != null || o.GetComponent<BasePopup>() != null))
+		{
+			Console.WriteLine("  [" + l_Root.name.Replace("(Clone)", string.Empty) + "]");
+			foreach (SpriteText l_Text in l_Root.GetComponentsInChildren<SpriteText>().Where(t => t.IsVisible && !string.IsNullOrEmpty(t.Text)))
+			{
+				Console.WriteLine("    " + l_Text.Text.Replace("\n", " / "));
+			}
+			foreach (UITextField l_Field in l_Root.GetComponentsInChildren<UITextField>())
+			{
+				Console.WriteLine("    [" + l_Field.Text + "]");
+			}
+			foreach (UIButton l_Button in l_Root.GetComponentsInChildren<UIButton>())
+			{
+				Console.WriteLine("    (" + l_Button.methodToInvoke + (string.IsNullOrEmpty(l_Button.Text) ? "" : ": " + l_Button.Text) + ")");
+			}
+			foreach (UIStateToggleBtn l_Toggle in l_Root.GetComponentsInChildren<UIStateToggleBtn>())
+			{
+				Console.WriteLine("    (" + l_Toggle.methodToInvoke + " " + l_Toggle.StateNum + ")");
+			}
+		}
+	}
+}
