@@ -278,7 +278,7 @@ public class InputDetectionManager : UnityEngine.MonoBehaviour
     {
         Trail = Instantiate(_obj as GameObject) as GameObject;
 
-        if ((m_SourceTrail == null) && Trail)
+        if ((m_SourceTrail != null) && Trail)
         {
             SetTrail(m_DefaultTrailSize, m_DefaultTrailSize);
         }

@@ -122,7 +122,7 @@ public class MainMenuScreen: UIScreen
 		// Skipped when no hero is set yet. The callbacks then stay subscribed.
 		if(CurrentUserManager.Instance.CurrentHero != null)
 		{		
-			CurrentUserManager.Instance.SelectHeroDisplay(CurrentUserManager.Instance.CurrentHero.m_InfoStat.Nation);
+			m_CurrentHeroText.Text = CurrentUserManager.Instance.SelectHeroDisplay(CurrentUserManager.Instance.CurrentHero.m_InfoStat.Nation);
 			CurrentUserManager.Instance.PlayerHero.GetComponent<HeroCustomisation>().UpdateItemsForEquip();
 		}
 		

@@ -247,6 +247,8 @@ public class PlayerCharacter : MonoBehaviour
             {
                 m_CallBackPowerChanged(CurrentUserManager.Instance.CurrentHero.CurrentStat.Power / CurrentUserManager.Instance.CurrentHero.BaseStat.Power);
             }
+            // The HUD's ult bar and charge-up effect hear the ratio through the Messenger.
+            Messenger.Broadcast("OnUpdatedPower", CurrentUserManager.Instance.CurrentHero.CurrentStat.Power / CurrentUserManager.Instance.CurrentHero.BaseStat.Power);
         }
     }
     
