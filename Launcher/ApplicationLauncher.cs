@@ -41,6 +41,11 @@ public static class ApplicationLauncher
 	{
 		GameObject l_Root = CreateManagers();
 		l_Root.AddComponent<FlurryManager>();
+		// Kept with ApplicationManager for every scene: the quality the benchmark picks, and the device's
+		// screen settings and orientation, none of which keeps itself across loads.
+		l_Root.AddComponent<QualityManager>();
+		l_Root.AddComponent<PlatformManager>();
+		l_Root.AddComponent<OrientationManager>();
 		l_Root.AddComponent<PoolManager>();
 		l_Root.AddComponent<LoaderManager>();
 		l_Root.AddComponent<PopupManager>();

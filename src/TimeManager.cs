@@ -116,8 +116,8 @@ public class TimeManager : MonoBehaviour
 		
 		if (m_IsActiveDuration)
 		{
-			//Update duration time independend from timescale changes
-			m_DurationTime -= Time.deltaTime * (1.0f / Time.timeScale);
+			//Update duration time in unscaled time, independent from timescale changes
+			m_DurationTime -= Time.unscaledDeltaTime;
 			if (m_DurationTime <= 0.0f)
 			{
 				m_IsActiveDuration = false;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (the engine is not rebuilt): the Java bridge; no Java plugin is installed, so calls are logged, recorded and answer nothing.
+// Stand-in for the Unity engine (the engine is not rebuilt): the Java bridge; no Java plugin is installed, so calls are logged, recorded and answer defaults (an object answer records the calls made on it).
 using System;
 using System.Collections.Generic;
 
@@ -16,21 +16,26 @@ namespace UnityEngine
 			Record(i_MethodName);
 		}
 
-		// default: null, false or 0.
+		// default: null, false or 0; an object answer is another recording object of the same class.
 		public ReturnType Call<ReturnType>(string i_MethodName, params object[] i_Args)
 		{
 			Record(i_MethodName);
-			return default(ReturnType);
+			return Answer<ReturnType>();
 		}
 
 		public ReturnType CallStatic<ReturnType>(string i_MethodName, params object[] i_Args)
 		{
 			Record(i_MethodName);
-			return default(ReturnType);
+			return Answer<ReturnType>();
 		}
 
 		public void Dispose()
 		{
+		}
+
+		ReturnType Answer<ReturnType>()
+		{
+			return typeof(ReturnType) == typeof(AndroidJavaObject) ? (ReturnType)(object)new AndroidJavaObject { m_ClassName = m_ClassName } : default(ReturnType);
 		}
 
 		void Record(string i_MethodName)
