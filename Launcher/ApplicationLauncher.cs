@@ -57,9 +57,8 @@ public static class ApplicationLauncher
 		l_Application.m_FirstScreen = ApplicationConfig.SCREEN.SplashScreenGaldavo;
 		l_Application.m_LoadingScreen = ApplicationConfig.SCREEN.LoadingScreen;
 		l_Application.m_LockUIManager = l_UIManager;
-		GameObject l_Camera = new GameObject("Main Camera");
-		l_Camera.AddComponent<Camera>();
-		l_Camera.transform.parent = l_Root.transform;
+		// A scene object of its own: the first scene load drops it, as it drops every unkept one.
+		new GameObject("Main Camera").AddComponent<Camera>();
 		l_Root.SetActive(true);
 		return l_Root;
 	}

@@ -7,11 +7,13 @@ public class HUDHealth : MonoBehaviour
     void Start()
     {
         PlayerCharacter.HealthChanged += new Callback<float>(UpdateHealth);
+        PlayerCharacter.HealthReg += new Callback<float>(UpdateHealth);
     }
 
     void OnDestroy()
     {
         PlayerCharacter.HealthChanged -= new Callback<float>(UpdateHealth);
+        PlayerCharacter.HealthReg -= new Callback<float>(UpdateHealth);
     }
 
     /// <summary>

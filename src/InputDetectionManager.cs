@@ -214,6 +214,8 @@ public class InputDetectionManager : UnityEngine.MonoBehaviour
         m_BaseTrail             = null;
         m_HUDCamera             = null;
         m_CallbackCollisionHit  = null;
+        m_CallbackObjectHit     = null;
+        m_CallbackObjectTap     = null;
         m_Instance              = null;
         m_CollisionObjects      = null;
     }

@@ -51,6 +51,12 @@ public class LevelManager : MonoBehaviour
 		}
 	}
 
+	// A run starts with its goals shown.
+	void Start()
+	{
+		PopupManager.Instance.ShowPopup(ApplicationConfig.POPUP.StartPopup);
+	}
+
 	void OnDestroy()
 	{
 		if (m_Instance == this)

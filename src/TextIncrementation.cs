@@ -117,7 +117,7 @@ public class TextIncrementation : MonoBehaviour {
 		if(string.IsNullOrEmpty(m_PostText)) {
 			m_CurrentSpriteText.Text = m_ValueEnd + m_PostText;
 		} else {
-			m_CurrentSpriteText.Text = m_PostText.Replace("{0}",m_ValueEnd.ToString());
+			m_CurrentSpriteText.Text = m_PostText.Replace("{0}",m_Int ? m_ValueEnd.ToString() : m_ValueEnd.ToString("0.0"));
 		}
 
 		if( m_CallbackEndtween != null ) {
