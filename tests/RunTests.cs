@@ -415,11 +415,13 @@ public class EndOfRunTests : RunTest
 		Assert.Equal(new[] { "Level 1", "Level 2", "Level 3" }, l_Levels.Select(b => b.Text));
 		Assert.Equal(new[] { UIButton.CONTROL_STATE.NORMAL, UIButton.CONTROL_STATE.NORMAL, UIButton.CONTROL_STATE.DISABLED }, l_Levels.Select(b => b.controlState));
 		Assert.Equal(0f, Time.timeScale);
+		FlurryAgent.Instance.m_Events.Clear();
 		l_Levels[1].Tap();
 		Host.RunSeconds(1);
 
 		Assert.Equal(1, LevelManager.Instance.CurrentLevelDisplay);
 		Assert.NotNull(Find<StartPopup>());
+		Assert.Equal("2", FlurryAgent.Instance.m_Events.Single(e => e.Key == "Game Start").Value["1"]);
 	}
 
 	[Fact]

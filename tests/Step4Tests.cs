@@ -86,6 +86,7 @@ public class CustomisationTests : SceneTest
 		Assert.Equal(500UL, User.CurrentCoins);
 
 		Touch("OnBtnUnlock");
+		FlurryAgent.Instance.m_Events.Clear();
 		Touch("ButtonYesOnTap");
 
 		PartItem l_Sword = Slot(PartItem.TYPEITEM.Weapon, GlobalStat.NATION.Fire).GetPartItem(0);
@@ -94,6 +95,7 @@ public class CustomisationTests : SceneTest
 		Assert.Contains(Texts<CustomisationScreen>(), t => t.EndsWith(" 350"));
 		Assert.True(l_Sword.m_InfoStat.m_Posseded && l_Sword.m_InfoStat.m_Equiped);
 		Assert.True(File.Exists(UserFile));
+		Assert.Contains(FlurryAgent.Instance.m_Events, e => e.Key == "Shop Purchase");
 	}
 
 	[Fact]
