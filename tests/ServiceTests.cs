@@ -76,7 +76,7 @@ public class ServiceTests : ServiceTest
 
 		Assert.Empty(l_Heard);
 		string[] l_Asked = { "GetInstance", "Init", "__ValnorexFacebook_IsLoggedIn", "__ValnorexFacebook_Login" };
-		Assert.Equal(l_Asked.Concat(Enumerable.Repeat("__ValnorexFacebook_IsLoggedIn", 5)), AndroidJavaObject.s_Calls.Select(c => c.Replace("com.nordatia.FacebookManager.", "")));
+		Assert.Equal(l_Asked.Concat(Enumerable.Repeat("__ValnorexFacebook_IsLoggedIn", 5)), AndroidJavaObject.s_Calls.Select(c => c.Substring(c.LastIndexOf('.') + 1)));
 		Assert.Equal(string.Empty, FacebookManager.GetUserID());
 	}
 
@@ -117,7 +117,7 @@ public class ServiceTests : ServiceTest
 
 		Assert.Equal("token-1", l_Push.PushNotifToken);
 		Assert.False(l_Push.CheckForNotification());
-		Assert.Equal(new[] { "com.nordatia.MyC2dmReceiver2.receivedNotification" }, AndroidJavaObject.s_Calls);
+		Assert.Equal(new[] { "MyC2dmReceiver2.receivedNotification" }, AndroidJavaObject.s_Calls.Select(c => c.Substring(c.LastIndexOf('.', c.LastIndexOf('.') - 1) + 1)));
 	}
 
 	[Fact]

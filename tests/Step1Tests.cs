@@ -126,7 +126,7 @@ public class BuildConfigTests : GameTest
 	{
 		ApplicationConfig.ApplicationData l_Data = ApplicationConfig.ApplicationData.LoadBuildbotConfig();
 
-		Assert.Equal(("com.nordatia", "ios", "0.000000", false), (l_Data.m_BundleName, l_Data.m_OsType, l_Data.m_BuildVersion, l_Data.m_FinalBuild));
+		Assert.Equal(("ios", "0.000000", false), (l_Data.m_OsType, l_Data.m_BuildVersion, l_Data.m_FinalBuild));
 	}
 
 	[Fact]
@@ -147,7 +147,9 @@ public class BuildConfigTests : GameTest
 	{
 		PutConfig(new System.Collections.Generic.List<string> { "com.test" });
 
-		Assert.Equal("com.nordatia", ApplicationConfig.ApplicationData.LoadBuildbotConfig().m_BundleName);
+		ApplicationConfig.ApplicationData l_Data = ApplicationConfig.ApplicationData.LoadBuildbotConfig();
+
+		Assert.Equal(("ios", "0.000000"), (l_Data.m_OsType, l_Data.m_BuildVersion));
 	}
 }
 

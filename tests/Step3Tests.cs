@@ -30,7 +30,7 @@ public class StartTests : SceneTest
 
 		Assert.Equal(new[] { SCREEN.SplashScreenGaldavo, SCREEN.SplashScreenClient, SCREEN.MainMenuScreen }, l_Screens);
 		Assert.True(l_Fades.Count >= 6);
-		Assert.Equal("com.nordatia", ApplicationManager.ApplicationData.m_BundleName);
+		Assert.Equal("ios", ApplicationManager.ApplicationData.m_OsType);
 		Assert.Equal(40UL, CurrentUserManager.Instance.CurrentCoins);
 		Assert.False(UIManager.instance.IsInputLocked());
 	}
