@@ -55,25 +55,12 @@ public class InfoStatPlayer : AbstractStatInfo
 		m_CurrentStat = new GlobalStat(m_BaseStat);
 	}
 
+	/// <summary>
+	/// The rider's stat block in GlobalStat's own layout, then its display keys and cost.
+	/// </summary>
 	public override void WriteBinary (BinaryWriter aOutput)
 	{
-		// Always writes the current format version, 1. A new field goes at the end, under the next
-		// version and a matching gate in ReadBinary.
-		SbkSerializer<int>.Write(aOutput, 1);
-		SbkSerializer<int>.Write(aOutput, (int)m_InfoStat.m_Nation);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_Hp);
-		SbkSerializer<int>.Write(aOutput, m_InfoStat.m_Atk);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_Def);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_Power);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_RegenPower);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_RegenHp);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_ResistBomb);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_ResistRange);
-		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_ResistMelee);
-		SbkSerializer<string>.Write(aOutput, m_InfoStat.m_MeshName);
-		SbkSerializer<string>.Write(aOutput, m_InfoStat.m_MeshPath);
-		SbkSerializer<string>.Write(aOutput, m_InfoStat.m_DragonName);
-		SbkSerializer<string>.Write(aOutput, m_InfoStat.m_DragonPath);
+		m_InfoStat.WriteBinary(aOutput);
 		SbkSerializer<string>.Write(aOutput, m_NameDisplay);
 		SbkSerializer<string>.Write(aOutput, m_DescDisplay);
 		SbkSerializer<int>.Write(aOutput, m_Cost);
@@ -81,24 +68,7 @@ public class InfoStatPlayer : AbstractStatInfo
 
 	public override ISbkSerializable ReadBinary (BinaryReader aInput)
 	{
-		// The version is kept in m_InfoStat, as PartItem does.
-		SbkSerializer<int>.Read(aInput, out m_InfoStat.m_Version);
-		int nation;
-		SbkSerializer<int>.Read(aInput, out nation);
-		m_InfoStat.m_Nation = (GlobalStat.NATION)nation;
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_Hp);
-		SbkSerializer<int>.Read(aInput, out m_InfoStat.m_Atk);
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_Def);
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_Power);
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_RegenPower);
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_RegenHp);
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_ResistBomb);
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_ResistRange);
-		SbkSerializer<float>.Read(aInput, out m_InfoStat.m_ResistMelee);
-		SbkSerializer<string>.Read(aInput, out m_InfoStat.m_MeshName);
-		SbkSerializer<string>.Read(aInput, out m_InfoStat.m_MeshPath);
-		SbkSerializer<string>.Read(aInput, out m_InfoStat.m_DragonName);
-		SbkSerializer<string>.Read(aInput, out m_InfoStat.m_DragonPath);
+		m_InfoStat.ReadBinary(aInput);
 		SbkSerializer<string>.Read(aInput, out m_NameDisplay);
 		SbkSerializer<string>.Read(aInput, out m_DescDisplay);
 		SbkSerializer<int>.Read(aInput, out m_Cost);
