@@ -5,9 +5,10 @@ using UnityEngine;
 
 /// <summary>
 /// Starts the game in the console. Each line of standard input is a touch: a handler name taps the
-/// button wired to it on the top popup or screen (one optional argument), `back` presses the
-/// Android back key, `type TEXT` types into the text field. After each line the open screen, popups
-/// and visible texts are printed. End of input or Application.Quit ends it.
+/// button wired to it on the top popup or screen (with an argument, the one whose own argument it
+/// is), `back` presses the Android back key, `type TEXT` types into the text field. After each line
+/// the open screen, popups, notifications and visible texts are printed. End of input or
+/// Application.Quit ends it, and the scene is destroyed as the engine destroys it on quit.
 /// </summary>
 public static class Program
 {
@@ -29,6 +30,7 @@ public static class Program
 			}
 			Print();
 		}
+		Host.Reset();
 		return 0;
 	}
 
@@ -65,16 +67,16 @@ public static class Program
 		string l_Argument = l_Words.Length > 1 ? l_Words[1] : null;
 		foreach (GameObject l_Target in Enumerable.Reverse(Targets()))
 		{
-			UIButton l_Button = l_Target.GetComponentsInChildren<UIButton>().FirstOrDefault(b => b.methodToInvoke == l_Words[0]);
+			UIButton l_Button = l_Target.GetComponentsInChildren<UIButton>().FirstOrDefault(b => b.methodToInvoke == l_Words[0] && (l_Argument == null || b.m_Argument == l_Argument));
 			if (l_Button != null)
 			{
-				l_Button.Tap(l_Argument);
+				l_Button.Tap();
 				return true;
 			}
 			UIStateToggleBtn l_Toggle = l_Target.GetComponentsInChildren<UIStateToggleBtn>().FirstOrDefault(b => b.methodToInvoke == l_Words[0]);
 			if (l_Toggle != null)
 			{
-				l_Toggle.Tap(l_Argument);
+				l_Toggle.Tap();
 				return true;
 			}
 		}
@@ -88,7 +90,7 @@ public static class Program
 		{
 			Console.WriteLine("screen: " + ApplicationManager.Instance.CurrentScreen);
 		}
-		foreach (GameObject l_Root in Host.Roots.Where(o => o.GetComponent<BaseScreen>() != null || o.GetComponent<BasePopup>() != null))
+		foreach (GameObject l_Root in Host.Roots.Where(o => o.GetComponent<BaseScreen>() != null || o.GetComponent<BasePopup>() != null || o.GetComponent<AbstractNotification>() != null))
 		{
 			Console.WriteLine("  [" + l_Root.name.Replace("(Clone)", string.Empty) + "]");
 			foreach (SpriteText l_Text in l_Root.GetComponentsInChildren<SpriteText>().Where(t => t.IsVisible && !string.IsNullOrEmpty(t.Text)))

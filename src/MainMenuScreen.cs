@@ -184,6 +184,7 @@ public class MainMenuScreen: UIScreen
 	/// </summary>
 	public void OnQuitYes()
 	{
+		ProfileManager.Instance.SaveAllFiles();
 		Application.Quit();
 	}
 	

@@ -71,7 +71,7 @@ public class StatsDisplay : MonoBehaviour {
 			m_Health_Text.Text = i_Stat.Hp.ToString();
 			m_Sword_Text.Text = i_Stat.Atk.ToString();
 			// Def is multiplied by 100 for display, e.g. 0.25 shows as 25.
-			m_Shield_Text.Text = (i_Stat.Def * 100).ToString();
+			m_Shield_Text.Text = (i_Stat.Def * 100).ToString("G7");
 		}
 		else if (m_PartItem != null)
 		{
@@ -92,7 +92,7 @@ public class StatsDisplay : MonoBehaviour {
 			string def = m_PartItem.m_InfoStat.Def.ToString();
 			if(m_PartItem.m_InfoStat.Def > 0)
 			{
-				def = "+" + (m_PartItem.m_InfoStat.Def * 100).ToString();
+				def = "+" + (m_PartItem.m_InfoStat.Def * 100).ToString("G7");
 			}
 			
 			m_Health_Text.Text = hp;
@@ -103,7 +103,7 @@ public class StatsDisplay : MonoBehaviour {
 		{
 			m_Health_Text.Text = m_InfoStatPlayer.BaseStat.Hp.ToString();
 			m_Sword_Text.Text = m_InfoStatPlayer.BaseStat.Atk.ToString();
-			m_Shield_Text.Text = (m_InfoStatPlayer.BaseStat.Def * 100).ToString();
+			m_Shield_Text.Text = (m_InfoStatPlayer.BaseStat.Def * 100).ToString("G7");
 		}
 	}
 

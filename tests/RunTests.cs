@@ -416,8 +416,10 @@ public class EndOfRunTests : RunTest
 		Assert.Equal(new[] { UIButton.CONTROL_STATE.NORMAL, UIButton.CONTROL_STATE.NORMAL, UIButton.CONTROL_STATE.DISABLED }, l_Levels.Select(b => b.controlState));
 		Assert.Equal(0f, Time.timeScale);
 		FlurryAgent.Instance.m_Events.Clear();
-		l_Levels[1].Tap();
-		Host.RunSeconds(1);
+		Touch("Button_Go_OnClick 2");
+		Assert.NotNull(Find<LevelPopup>());
+		Assert.Empty(FlurryAgent.Instance.m_Events);
+		Touch("Button_Go_OnClick 1");
 
 		Assert.Equal(1, LevelManager.Instance.CurrentLevelDisplay);
 		Assert.NotNull(Find<StartPopup>());

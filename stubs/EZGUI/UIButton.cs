@@ -27,9 +27,9 @@ public class UIButton : MonoBehaviour
 	}
 
 	// A tap on the button: calls its handler unless it is disabled or the input is locked.
-	public void Tap(string i_Argument = null)
+	public void Tap()
 	{
 		if (controlState != CONTROL_STATE.DISABLED)
-			UIManager.Invoke(scriptWithMethodToInvoke, methodToInvoke, i_Argument ?? m_Argument);
+			UIManager.Invoke(scriptWithMethodToInvoke, methodToInvoke, m_Argument);
 	}
 }

@@ -15,9 +15,9 @@ public class UIStateToggleBtn : MonoBehaviour
 	}
 
 	// A tap moves to the next state, then calls the handler unless the input is locked.
-	public void Tap(string i_Argument = null)
+	public void Tap()
 	{
 		StateNum = (StateNum + 1) % m_StateCount;
-		UIManager.Invoke(scriptWithMethodToInvoke, methodToInvoke, i_Argument);
+		UIManager.Invoke(scriptWithMethodToInvoke, methodToInvoke, null);
 	}
 }
