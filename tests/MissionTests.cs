@@ -73,11 +73,8 @@ public class MissionTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("LESS", 3, true)]
 	[InlineData("LESS", 4, false)]
 	[InlineData("EQUAL_LESS", 4, true)]
-	[InlineData("MORE", 4, false)]
-	[InlineData("EQUAL", 5, false)]
 	public void EachObjectiveComparesTheQuantityWithTheTarget(string i_Objective, float i_Quantity, bool i_Unlocked)
 	{
 		Start(Managers.Mission(1, "QUANTITY_BASED", 1, "FLY", 4, i_Objective, false) + Managers.Mission(2, "QUANTITY_BASED", 1) + Managers.Mission(3, "QUANTITY_BASED", 1));

@@ -20,6 +20,14 @@ public abstract class SceneTest : GameTest
 		Host.RunSeconds(3);
 	}
 
+	/// <summary>Unlocks a nation as a player does: the code popup, the code typed, then OK.</summary>
+	protected void EnterCode(string i_Code)
+	{
+		Touch("Button_Unlock_OnClick");
+		Touch("type " + i_Code);
+		Touch("ButtonValidationOnTap");
+	}
+
 	protected static T Find<T>() where T : Component
 	{
 		return Host.Roots.Select(o => o.GetComponent<T>()).LastOrDefault(c => c != null);

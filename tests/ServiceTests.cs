@@ -40,9 +40,7 @@ public class ServiceTests : ServiceTest
 		Assert.Equal("Active User", FlurryAgent.Instance.m_Events.Single().Key);
 		Host.RunSeconds(10);
 
-		Touch("Button_Unlock_OnClick");
-		Touch("type " + m_CODE_IceDragon);
-		Touch("ButtonValidationOnTap");
+		EnterCode(m_CODE_IceDragon);
 
 		KeyValuePair<string, Dictionary<string, string>> l_Event = FlurryAgent.Instance.m_Events.Last();
 		Assert.Equal(("Code Entry", m_CODE_IceDragon), (l_Event.Key, l_Event.Value["1"]));

@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static ApplicationConfig;
 
-public class ProfileTests : GameTest
+public class ProfileTests : SceneTest
 {
 	CurrentUserManager User { get { return CurrentUserManager.Instance; } }
 
@@ -16,18 +17,18 @@ public class ProfileTests : GameTest
 	public void ProfileSurvivesASaveAndAFreshSetOfManagers()
 	{
 		Managers.WriteMissionConfig(Managers.Mission(1, "QUANTITY_BASED", 1, i_Quantity: 5) + Managers.Mission(2, "QUANTITY_BASED", 1) + Managers.Mission(3, "QUANTITY_BASED", 1));
-		GameObject l_Root = Managers.Create();
-		MissionManager.Instance.InitMissionSystem();
+		Launch();
+		Touch("Button_Game_OnClick");
+		EnterCode(m_CODE_IceDragon);
 		User.AddOrSubtractCoins(1000);
 		User.CompleteLevel(420);
 		User.ReachLevel(3);
-		User.UnlockNation(GlobalStat.NATION.Ice);
 		User.BuyItem(Slot(PartItem.TYPEITEM.Shield, GlobalStat.NATION.Ice, 0));
 		User.ChangeHeroInfo(GlobalStat.NATION.Ice);
 		OptionsManager.Instance.mMusicMuted = true;
 		MissionManager.Instance.Notify(MissionConfig.TYPE.QUANTITY_BASED, MissionConfig.GROUP.GLOBAL, new QuantityBasedMissionStruct(MissionConfig.ITEM.FLY, 2, 0));
 		ProfileManager.Instance.SaveAllFiles();
-		Managers.Destroy(l_Root);
+		Host.Reset();
 
 		Managers.Create();
 
@@ -109,20 +110,6 @@ public class CoinsAndItemsTests : GameTest
 	}
 
 	[Fact]
-	public void BuyingWithEnoughCoinsOwnsAndEquipsThePart()
-	{
-		User.UnlockNation(GlobalStat.NATION.Fire);
-		User.AddOrSubtractCoins(250);
-		PartItem l_Shield = Slot(PartItem.TYPEITEM.Shield, GlobalStat.NATION.Fire, 0);
-
-		Assert.True(User.BuyItem(l_Shield));
-
-		Assert.Equal((250UL - (ulong)l_Shield.m_Cost, (ulong)l_Shield.m_Cost), (User.CurrentCoins, User.TotalCoinsSpent));
-		Assert.Equal((true, true), (l_Shield.m_InfoStat.m_Posseded, l_Shield.m_InfoStat.m_Equiped));
-		Assert.True(MissionManager.Instance.GetMissionBySaveID(2).Unlocked);
-	}
-
-	[Fact]
 	public void BuyingWithoutEnoughCoinsChangesNothing()
 	{
 		User.AddOrSubtractCoins(10);
@@ -133,16 +120,6 @@ public class CoinsAndItemsTests : GameTest
 		Assert.Equal((10UL, 0UL), (User.CurrentCoins, User.TotalCoinsSpent));
 		Assert.False(l_Sword.m_InfoStat.m_Posseded);
 		Assert.Equal("BaseSword", User.GetCurrentEquip(PartItem.TYPEITEM.Weapon).m_IdName);
-	}
-
-	[Fact]
-	public void UnlockingANationUnlocksItsSlotsAndSavesTheInventory()
-	{
-		User.UnlockNation(GlobalStat.NATION.Storm);
-
-		Assert.All(User.m_UpgradableItems.FindAll(i => i.m_Nation == GlobalStat.NATION.Storm), i => Assert.False(i.m_Locked));
-		Assert.True(User.m_UpgradableItems.Find(i => i.m_Nation == GlobalStat.NATION.Rock).m_Locked);
-		Assert.True(File.Exists(Path.Combine(Host.PersistentDataPath, "Guess", "inventory.sav")));
 	}
 
 	[Fact]

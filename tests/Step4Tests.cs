@@ -28,13 +28,6 @@ public class CustomisationTests : SceneTest
 		return User.m_UpgradableItems.Find(i => i.m_TypeItem == i_Type && i.m_Nation == i_Nation);
 	}
 
-	void EnterCode(string i_Code)
-	{
-		Touch("Button_Unlock_OnClick");
-		Touch("type " + i_Code);
-		Touch("ButtonValidationOnTap");
-	}
-
 	/// <summary>Customisation, with Fire unlocked by its code and the Fire sword on the panel.</summary>
 	void OpenFireSword()
 	{
@@ -72,7 +65,7 @@ public class CustomisationTests : SceneTest
 
 		Assert.Equal(GlobalStat.NATION.Ice, User.CurrentHero.m_InfoStat.m_Nation);
 		string[] l_Texts = Texts<CustomisationScreen>();
-		Assert.Equal(new[] { "110", (User.CurrentHero.m_InfoStat.m_Atk + 1).ToString(), "15" }, new[] { l_Texts[0], l_Texts[1], l_Texts[2].Substring(0, 2) });
+		Assert.Equal(new[] { "110", (User.CurrentHero.m_InfoStat.m_Atk + 1).ToString(), "15" }, l_Texts[..3]);
 	}
 
 	[Fact]
@@ -90,7 +83,7 @@ public class CustomisationTests : SceneTest
 		Touch("ButtonYesOnTap");
 
 		PartItem l_Sword = Slot(PartItem.TYPEITEM.Weapon, GlobalStat.NATION.Fire).GetPartItem(0);
-		Assert.Equal(350UL, User.CurrentCoins);
+		Assert.Equal((350UL, 150UL), (User.CurrentCoins, User.TotalCoinsSpent));
 		Assert.Contains(Texts<OneButtonPopup>(), t => t.Contains("yours"));
 		Assert.Contains(Texts<CustomisationScreen>(), t => t.EndsWith(" 350"));
 		Assert.True(l_Sword.m_InfoStat.m_Posseded && l_Sword.m_InfoStat.m_Equiped);
