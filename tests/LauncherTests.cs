@@ -44,10 +44,9 @@ public class LauncherTests : GameTest
 	public void AMissionCompletedInTheShopShowsItsToast()
 	{
 		Managers.WriteMissionConfig(Managers.Mission(1, "QUANTITY_BASED", 1, "BUY_WEAPON", 1) + Managers.Mission(2, "QUANTITY_BASED", 1, "HEAL") + Managers.Mission(3, "QUANTITY_BASED", 1, "HEAL"));
-		GameObject l_Root = Managers.Create();
+		Managers.Create();
 		CurrentUserManager.Instance.AddOrSubtractCoins(500);
 		ProfileManager.Instance.SaveAllFiles();
-		Managers.Destroy(l_Root);
 		Host.Reset();
 
 		string l_Session = Run("Button_Game_OnClick\nButton_Unlock_OnClick\ntype " + m_CODE_FireDragon + "\nButtonValidationOnTap\nButtonOneOnTap\nOnSwordSelect\nOnBtnNext\nOnBtnUnlock\nButtonYesOnTap\n");
