@@ -35,10 +35,11 @@ public static class ApplicationLauncher
 
 	/// <summary>
 	/// The whole scene: the managers, the UI and ApplicationManager, which opens its first screen
-	/// when it wakes.
+	/// when it wakes. The level scene is made when the game loads it.
 	/// </summary>
 	public static GameObject CreateScene()
 	{
+		Host.Scenes["Level_00"] = LevelScene.Create;
 		GameObject l_Root = CreateManagers();
 		l_Root.AddComponent<FlurryManager>();
 		// Kept with ApplicationManager for every scene: the quality the benchmark picks, and the device's

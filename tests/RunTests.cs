@@ -5,14 +5,23 @@ using Xunit;
 using static ApplicationConfig;
 
 /// <summary>
-/// A run in the level scene, with the FLY, HEAL and SURVIVE_DRAGON_CHARGE missions as the goals.
+/// A run in the level scene, with the FLY, HEAL and SURVIVE_DRAGON_CHARGE missions as the goals:
+/// the program is started and Play is pressed on the customisation screen, then frames run until the
+/// frame that loads the level.
 /// </summary>
 public abstract class RunTest : SceneTest
 {
 	protected RunTest()
 	{
 		Managers.WriteMissionConfig(Managers.Mission(1, "QUANTITY_BASED", 1, "FLY", 1) + Managers.Mission(2, "QUANTITY_BASED", 1, "HEAL", 50) + Managers.Mission(3, "QUANTITY_BASED", 1, "SURVIVE_DRAGON_CHARGE"));
-		LevelScene.Create();
+		Launch();
+		Touch("Button_Game_OnClick");
+		Assert.True(Program.Touch("Button_Play_OnClick"));
+		for (int i = 0; i < 600 && LevelManager.Instance == null; i++)
+		{
+			Host.Frame();
+		}
+		Assert.NotNull(LevelManager.Instance);
 	}
 
 	protected static PlayerCharacter Player
@@ -50,7 +59,7 @@ public class RunStartTests : RunTest
 	public void StartPopupShowsTheGoalsAndPausesUntilATapAfterItsWait()
 	{
 		// Its wait is three updates; the popup has had one when this tap lands.
-		Host.RunFrames(2);
+		Host.RunFrames(1);
 		Host.Tap(Vector3.zero);
 		Host.RunSeconds(1);
 

@@ -23,6 +23,10 @@ namespace UnityEngine
 		public static float FrameStep { get; set; } = 1f / 60f;
 		public static bool QuitRequested { get; set; }
 
+		// What makes each scene's objects, by the scene's name; a load makes them after the unkept
+		// objects are destroyed and before OnLevelWasLoaded.
+		public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
+
 		// The live root objects of the scene.
 		public static IReadOnlyList<GameObject> Roots
 		{
@@ -119,6 +123,7 @@ namespace UnityEngine
 			s_PendingDestroy.Clear();
 			s_Routines.Clear();
 			s_Levels.Clear();
+			Scenes.Clear();
 			Prefab.s_Cache.Clear();
 			Time.s_Time = 0f;
 			Time.s_RealTime = 0f;
@@ -200,6 +205,8 @@ namespace UnityEngine
 					DestroyNow(l_Object);
 			Application.loadedLevelName = i_Name;
 			s_Level++;
+			if (Scenes.TryGetValue(i_Name, out Action l_Make))
+				l_Make();
 			foreach (Component l_Component in RunningComponents())
 				Send(l_Component, "OnLevelWasLoaded", s_Level);
 			i_Operation.m_Done = true;

@@ -1,21 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// The level scene, "Level_00", which is not written: the program is started and Play is pressed on
-/// the customisation screen, then the objects that scene holds are made with their inspector
-/// values, each inactive until set, and woken in scene order (camera, HUD, managers, rider).
+/// The host's part of the level scene, "Level_00", which is not written: the objects it holds with
+/// their inspector values, each inactive until set, and woken in scene order (camera, HUD, managers,
+/// rider). The engine stand-in makes them when the game loads that scene.
 /// </summary>
 public static class LevelScene
 {
 	public static void Create()
 	{
-		ApplicationLauncher.CreateScene();
-		Host.RunSeconds(10);
-		Program.Touch("Button_Game_OnClick");
-		Host.RunSeconds(3);
-		Program.Touch("Button_Play_OnClick");
-		Host.RunSeconds(5);
-
 		GameObject l_Camera = Make("Main Camera", null);
 		l_Camera.transform.position = new Vector3(0f, 0f, -10f);
 		l_Camera.AddComponent<Camera>();
