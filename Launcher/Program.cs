@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
 /// <summary>
 /// Starts the game in the console. Each line of standard input is a touch: a handler name taps the
 /// button wired to it on the top popup or screen (with an argument, the one whose own argument it
-/// is), `back` presses the Android back key, `type TEXT` types into the text field. After each line
+/// is), `back` presses the Android back key, `type TEXT` types into the text field, `tap` touches the
+/// screen at its centre or at `tap X Y`, `slash X1 Y1 X2 Y2` drags across it. After each line
 /// the open screen, popups, notifications and visible texts are printed. End of input or
 /// Application.Quit ends it, and the scene is destroyed as the engine destroys it on quit.
 /// </summary>
@@ -64,6 +66,32 @@ public static class Program
 			Console.WriteLine("no text field");
 			return false;
 		}
+		if (l_Words[0] == "tap")
+		{
+			Vector3[] l_At = l_Words.Length > 1 ? Points(l_Words[1], 1) : new[] { new Vector3(Screen.width / 2f, Screen.height / 2f, 0f) };
+			if (l_At == null)
+			{
+				Console.WriteLine("tap, or tap X Y");
+				return false;
+			}
+			Host.Tap(l_At[0]);
+			return true;
+		}
+		if (l_Words[0] == "slash")
+		{
+			Vector3[] l_At = Points(l_Words.Length > 1 ? l_Words[1] : string.Empty, 2);
+			if (l_At == null)
+			{
+				Console.WriteLine("slash X1 Y1 X2 Y2");
+				return false;
+			}
+			Host.SetMouse(true, l_At[0]);
+			Host.Frame();
+			Host.SetMouse(true, l_At[1]);
+			Host.Frame();
+			Host.SetMouse(false, l_At[1]);
+			return true;
+		}
 		string l_Argument = l_Words.Length > 1 ? l_Words[1] : null;
 		foreach (GameObject l_Target in Enumerable.Reverse(Targets()))
 		{
@@ -82,6 +110,18 @@ public static class Program
 		}
 		Console.WriteLine("no button wired to " + l_Words[0]);
 		return false;
+	}
+
+	/// <summary>The i_Count screen points that i_Numbers writes, or null unless it holds exactly that many.</summary>
+	static Vector3[] Points(string i_Numbers, int i_Count)
+	{
+		string[] l_Numbers = i_Numbers.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float[] l_Values = new float[l_Numbers.Length];
+		if (l_Numbers.Length != i_Count * 2 || !l_Numbers.Select((n, i) => float.TryParse(n, NumberStyles.Float, CultureInfo.InvariantCulture, out l_Values[i])).All(b => b))
+		{
+			return null;
+		}
+		return Enumerable.Range(0, i_Count).Select(i => new Vector3(l_Values[2 * i], l_Values[2 * i + 1], 0f)).ToArray();
 	}
 
 	static void Print()

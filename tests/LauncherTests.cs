@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static ApplicationConfig;
@@ -52,5 +54,20 @@ public class LauncherTests : GameTest
 		string l_Session = Run("Button_Game_OnClick\nButton_Unlock_OnClick\ntype " + m_CODE_FireDragon + "\nButtonValidationOnTap\nButtonOneOnTap\nOnSwordSelect\nOnBtnNext\nOnBtnUnlock\nButtonYesOnTap\n");
 
 		Assert.Contains("  [MissionNotification]" + Environment.NewLine + "    Earned1", l_Session.Substring(l_Session.LastIndexOf("> ButtonYesOnTap")));
+	}
+
+	[Fact]
+	public void PlayLoadsTheLevelWhoseRunTheScreenTapStartsAndPauseQuitsToTheMainMenu()
+	{
+		string[] l_Steps = Run("Button_Game_OnClick\nButton_Play_OnClick\ntap\nslash 50 100 150 100\nslash 50\nButtonPauseOnClick\nCancel_OnClick\nButtonPauseOnClick\nQuit_OnClick\nButtonYesOnTap\n").Split(Environment.NewLine + "> ");
+		float Km(int i_Step) => float.Parse(Regex.Match(l_Steps[i_Step], @"([0-9.]+) km").Groups[1].Value, CultureInfo.InvariantCulture);
+
+		Assert.Matches(@"\[HUDGameScreen\]\n.*\n    0\.0 km\n[\s\S]*\[StartPopup\]", l_Steps[2]);
+		Assert.Contains("[sound] play mus_dr_game", l_Steps[3]);
+		Assert.Contains("slash X1 Y1 X2 Y2", l_Steps[5]);
+		Assert.Contains("[PausePopup]", l_Steps[6]);
+		Assert.True(Km(7) > Km(3));
+		Assert.Contains("[PausePopup]", l_Steps[8]);
+		Assert.Contains("screen: MainMenuScreen", l_Steps[10]);
 	}
 }

@@ -155,13 +155,10 @@ public class CombatTests : RunTest
 		return l_Target;
 	}
 
-	static void Slash(Vector3 i_From, Vector3 i_To)
+	/// <summary>A Launcher slash line, then the frame that releases it.</summary>
+	static void Slash(string i_Points)
 	{
-		Host.SetMouse(true, i_From);
-		Host.Frame();
-		Host.SetMouse(true, i_To);
-		Host.Frame();
-		Host.SetMouse(false, i_To);
+		Assert.True(Program.Touch("slash " + i_Points));
 		Host.Frame();
 	}
 
@@ -172,9 +169,9 @@ public class CombatTests : RunTest
 		Host.RunSeconds(2);
 		Target l_Target = Place(new Vector3(100f, 100f, 5f));
 
-		Slash(new Vector3(50f, 100f, 0f), new Vector3(150f, 100f, 0f));
+		Slash("50 100 150 100");
 		Assert.Equal(PlayerDragon.PlayerState.Attack, Dragon.m_CurrentState);
-		Host.Tap(new Vector3(100f, 101f, 0f));
+		Assert.True(Program.Touch("tap 100 101"));
 		Host.RunFrames(2);
 
 		int l_Attack = CurrentUserManager.Instance.CurrentHero.BaseStat.Atk;
@@ -188,11 +185,11 @@ public class CombatTests : RunTest
 		Target l_Near = Place(new Vector3(100f, 100f, 5f));
 		Target l_Far = Place(new Vector3(300f, 100f, 30f));
 
-		Slash(new Vector3(50f, 110f, 0f), new Vector3(350f, 110f, 0f));
+		Slash("50 110 350 110");
 		Host.Tap(new Vector3(110f, 100f, 0f));
 		Host.RunFrames(2);
 		Player.InputLocked = true;
-		Slash(new Vector3(50f, 100f, 0f), new Vector3(150f, 100f, 0f));
+		Slash("50 100 150 100");
 		Host.Tap(new Vector3(100f, 100f, 0f));
 		Host.RunFrames(2);
 
