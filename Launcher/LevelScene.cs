@@ -43,6 +43,9 @@ public static class LevelScene
 		UIButton l_Pause = Make("Button_Pause", l_HUD).AddComponent<UIButton>();
 		l_Pause.scriptWithMethodToInvoke = l_Screen;
 		l_Pause.methodToInvoke = "ButtonPauseOnClick";
+		UIButton l_Retry = Make("Button_Retry", l_HUD).AddComponent<UIButton>();
+		l_Retry.scriptWithMethodToInvoke = l_Screen;
+		l_Retry.methodToInvoke = "ButtonRetryOnClick";
 
 		GameObject l_Managers = Make("GameplayManagers", null);
 		l_Managers.AddComponent<LevelManager>();

@@ -120,6 +120,21 @@ public class RunningTests : RunTest
 		Assert.Equal(100f, Player.Power);
 		Assert.True(l_UltBar.m_LoopRotator.gameObject.activeSelf && l_UltBar.m_LoopGlow.renderer.enabled);
 	}
+
+	[Fact]
+	public void TheHudsRetryButtonRestartsTheRunFromTheLevelsStart()
+	{
+		Play();
+		Host.RunSeconds(6);
+		Player.Health = 50f;
+		Assert.True(LevelManager.Instance.PlayerDistTraveled > 100f);
+		Assert.True(Program.Touch("ButtonRetryOnClick"));
+		Host.Frame();
+
+		Assert.InRange(LevelManager.Instance.PlayerDistTraveled, 0f, 1f);
+		Assert.Equal(100f, Player.Health);
+		Assert.False(Player.IsDead);
+	}
 }
 
 public class CombatTests : RunTest
