@@ -116,6 +116,7 @@ public class ApplicationManager : MonoBehaviour
 		else
 		{
 			Destroy( gameObject );	
+			return;
 		}
 		
 		m_ApplicationData = ApplicationConfig.ApplicationData.LoadBuildbotConfig();
@@ -140,7 +141,8 @@ public class ApplicationManager : MonoBehaviour
 	
 	void OnDestroy( )
 	{
-		s_Instance = null;
+		if( s_Instance == this )
+			s_Instance = null;
 	}
 
 	void OnApplicationPause(bool ab_Paused)

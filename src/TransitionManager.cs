@@ -23,8 +23,8 @@ public class TransitionManager : MonoBehaviour
 	
 	void Awake () 
 	{
-		// Duplicates destroy their whole GameObject. Their OnDestroy still runs and clears
-		// Instance, even though it belongs to the first instance.
+		// Duplicates destroy their whole GameObject. Their OnDestroy leaves Instance to the first
+		// instance.
 		if(TransitionManager.Instance==null)
 		{			
 			m_Instance = this;						
@@ -44,7 +44,8 @@ public class TransitionManager : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		m_Instance = null;
+		if(m_Instance == this)
+			m_Instance = null;
         m_CameraTransition = null;
         m_PrefabCameraTransition = null;
 	}

@@ -47,6 +47,22 @@ public class StartTests : SceneTest
 
 		Assert.Equal(SCREEN.SplashScreenClient, Screen);
 	}
+
+	[Fact]
+	public void ASecondSetOfScreenManagersLeavesTheFirstInCharge()
+	{
+		Launch();
+		GameObject l_Copy = new GameObject("ApplicationLauncher");
+		l_Copy.SetActive(false);
+		l_Copy.AddComponent<TransitionManager>();
+		l_Copy.AddComponent<ApplicationManager>().m_FirstScreen = SCREEN.SplashScreenGaldavo;
+		l_Copy.SetActive(true);
+		Host.RunSeconds(3);
+
+		Assert.Null(Find<SplashScreenGaldavo>());
+		Touch("Button_Help_OnClick");
+		Assert.Equal(SCREEN.HelpScreen, Screen);
+	}
 }
 
 public class NavigationTests : SceneTest
