@@ -438,7 +438,9 @@ public class ApplicationManager : MonoBehaviour
 	
 		foreach( StaticScreen lScreen in m_ListStaticScreens.Values )
 		{
-			lScreen.m_Screen.UnlockScreen();
+			// A screen still loading is unlocked by InstantiateStaticScreen.
+			if( lScreen.m_Screen != null )
+				lScreen.m_Screen.UnlockScreen();
 		}
 		
 		m_IsLock = false;
@@ -461,14 +463,13 @@ public class ApplicationManager : MonoBehaviour
 	/// <summary>
 	/// Static screens are shared. The first request creates the entry with no screen yet and starts
 	/// an async load. Later requests only raise the count and are called back at once with the
-	/// stored screen.
+	/// stored screen, or with the others once it has loaded.
 	/// </summary>
 	public void LoadStaticScreen( ApplicationConfig.SCREEN i_Screen, Callback<BaseScreen> i_Callback = null )
 	{
 		//Esse if é para diminuir o número de prefab carregado de npc que são iguais e de outros static screens
 		if( !m_ListStaticScreens.ContainsKey( i_Screen ) )
 		{
-			// Only the first requester's callback is kept for the async result.
 			StaticScreen lStaticScreen = new StaticScreen( null, i_Callback );
 			m_ListStaticScreens.Add( i_Screen, lStaticScreen );
 			// The key travels as its int value in the token and is parsed back in
@@ -480,7 +481,10 @@ public class ApplicationManager : MonoBehaviour
 			m_ListStaticScreens[ i_Screen ].m_RequestQty++;
 			if (i_Callback != null)
 			{
-				i_Callback( m_ListStaticScreens[ i_Screen ].m_Screen );
+				if( m_ListStaticScreens[ i_Screen ].m_Screen != null )
+					i_Callback( m_ListStaticScreens[ i_Screen ].m_Screen );
+				else
+					m_ListStaticScreens[ i_Screen ].m_Callbackreturn += i_Callback;
 			}
 		}
 	}
@@ -493,7 +497,9 @@ public class ApplicationManager : MonoBehaviour
 			// The screen is destroyed only when the last requester hides it.
 			if( --lStaticScreen.m_RequestQty <= 0 )
 			{
-				Destroy( m_ListStaticScreens[ i_Screen ].m_Screen.gameObject );
+				// A screen still loading is not made; InstantiateStaticScreen finds no entry.
+				if( lStaticScreen.m_Screen != null )
+					Destroy( m_ListStaticScreens[ i_Screen ].m_Screen.gameObject );
 				m_ListStaticScreens.Remove( i_Screen );
 			}
 		}
@@ -511,6 +517,10 @@ public class ApplicationManager : MonoBehaviour
 	void InstantiateStaticScreen( string i_Id, Object i_Object ) 
 	{ 
 		ApplicationConfig.SCREEN lKey = ( ApplicationConfig.SCREEN )( int.Parse( i_Id ) );
+		// The entry was hidden or dropped by a level change while loading, or another load already
+		// filled it: the screen is not made.
+		if( !m_ListStaticScreens.ContainsKey( lKey ) || m_ListStaticScreens[ lKey ].m_Screen != null )
+			return;
 		BaseScreen lSreen = ( Instantiate( i_Object ) as GameObject ).GetComponent< BaseScreen >();
 		
 		m_ListStaticScreens[ lKey ].m_Screen = lSreen;
