@@ -57,7 +57,9 @@ public class RewardPopup : BasePopup
         // coroutines
         StopCoroutine("WaitForSkip");
         StopCoroutine("WaitAndHide");
-        PlayerCharacter.Instance.UnlockInputWithDelay();
+        if (PlayerCharacter.Instance != null) {
+            PlayerCharacter.Instance.UnlockInputWithDelay();
+        }
         // parent
         base.OnDestroy();
     }

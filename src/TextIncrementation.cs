@@ -21,6 +21,10 @@ public class TextIncrementation : MonoBehaviour {
 
 	void OnDestroy() {
 		StopCoroutine("IncrementText");
+		// A count cut short never reaches its own StopSFX.
+		if( m_CoroutineStart && m_SoundLoop && FabricManagerExt.Instance != null ) {
+			FabricManagerExt.Instance.StopSFX_2D(m_SoundToPlay);
+		}
 		m_CurrentSpriteText = null;
 	    m_CallbackEndtween = null;
 	}

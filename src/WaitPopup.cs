@@ -67,6 +67,9 @@ public class WaitPopup : BasePopup
         PopupManager.Instance.ShowGenericPopup(ApplicationConfig.POPUP.OneButtonPopup,
              new PopupManager.SetInfoOneButton("Server Error", "Server is out of sync",
              null, string.Empty));
+        // The timed-out requests are dropped, so the next show opens a spinner again.
+        m_NbRequest = 0;
+        m_IsOppened = false;
         HidePopup();
     }
 

@@ -459,6 +459,36 @@ public class RemainingScreenTests : ServiceTest
 	}
 
 	[Fact]
+	public void RewardPopupWithoutARiderClosesOnBack()
+	{
+		Launch();
+		RewardPopup.m_BetweenLevel = true;
+		PopupManager.Instance.ShowPopup(POPUP.RewardPopup);
+		Host.RunSeconds(1);
+
+		Touch("back");
+
+		Assert.Null(Find<RewardPopup>());
+		Assert.False(PopupManager.Instance.IsPopupOpen);
+	}
+
+	[Fact]
+	public void ACountCutShortStopsItsLoopingSound()
+	{
+		Launch();
+		TextIncrementation l_Count = new GameObject("Count").AddComponent<TextIncrementation>();
+		l_Count.m_CurrentSpriteText = l_Count.gameObject.AddComponent<SpriteText>();
+		l_Count.SetText(0, 100, 2f, null);
+		Host.RunFrames(3);
+		Assert.Equal("play ui_wcisc_coin_in", SoundDevice.Posted.Last());
+
+		Object.Destroy(l_Count.gameObject);
+		Host.Frame();
+
+		Assert.Equal("stop ui_wcisc_coin_in", SoundDevice.Posted.Last());
+	}
+
+	[Fact]
 	public void ShopResultPopupsShowTheirMessageAndOkCloses()
 	{
 		Launch();

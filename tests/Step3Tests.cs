@@ -233,6 +233,21 @@ public class PopupTests : SceneTest
 
 		Assert.Null(Find<WaitPopup>());
 	}
+
+	[Fact]
+	public void WaitPopupTimesOutWithAnErrorAndShowsAgainOnTheNextRequest()
+	{
+		WaitPopup.ShowWaitingPopup();
+		Host.RunSeconds(26);
+		Assert.Null(Find<WaitPopup>());
+		Touch("ButtonOneOnTap");
+
+		WaitPopup.ShowWaitingPopup();
+		Host.RunSeconds(1);
+
+		Assert.NotNull(Find<WaitPopup>());
+		WaitPopup.HideWaitingPopup();
+	}
 }
 
 public class MissionToastTests : SceneTest
