@@ -48,6 +48,7 @@ public class CustomisationScreen : UIScreen
 	protected override void OnDestroy()
 	{
 		m_AndroidBackMethod -= Button_Back_OnClick;
+		CurrentUserManager.CallbackEndGetCharactersHero -= InitCharacterHero;
 		
 		if(ApplicationManager.Instance != null)		
 			ApplicationManager.Instance.HideStaticScreen(SCREEN.BackgroundScreen);		
@@ -64,6 +65,7 @@ public class CustomisationScreen : UIScreen
 		
 		base.OnDestroy();
 
+		Destroy(m_LightProbe);
 		m_LightProbe = null;
 		
 		m_Shadow = null;

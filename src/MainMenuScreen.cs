@@ -45,6 +45,10 @@ public class MainMenuScreen: UIScreen
 		// screen.
 		m_AndroidBackMethod -= OnQuitGame;
 		
+		// The character callbacks stay subscribed when no hero was set or the models had not loaded.
+		CurrentUserManager.CallbackEndGetCharacters -= InitCharacterDragon;
+		CurrentUserManager.CallbackEndGetCharactersHero -= InitCharacterHero;
+		
 		m_NumVersion = null;
 		m_CurrentHeroText = null;
 		
@@ -67,6 +71,7 @@ public class MainMenuScreen: UIScreen
 		
 		base.OnDestroy();
 		
+		Destroy(m_LightProbe);
 		m_LightProbe = null;
 		
 		m_Shadow = null;
@@ -119,7 +124,7 @@ public class MainMenuScreen: UIScreen
 		
 		CurrentUserManager.CallbackEndGetCharactersHero += InitCharacterHero;
 
-		// Skipped when no hero is set yet. The callbacks then stay subscribed.
+		// Skipped when no hero is set yet. The callbacks then stay subscribed until OnDestroy.
 		if(CurrentUserManager.Instance.CurrentHero != null)
 		{		
 			m_CurrentHeroText.Text = CurrentUserManager.Instance.SelectHeroDisplay(CurrentUserManager.Instance.CurrentHero.m_InfoStat.Nation);

@@ -36,7 +36,8 @@ public class TutorialPopup : BasePopup {
 		m_Title.Text = LocalizationManager.Instance.GetString(m_LocTitle);
 		
 		m_Message.Text = LocalizationManager.Instance.GetString(m_LocMessage);
-		m_Message.Text = LocalizationManager.Instance.GetString(m_LocMessage);
+		if( m_ChangeTextPC )
+			m_Message.Text = LocalizationManager.Instance.GetString(m_LocMessage_PC);
 	}
 	#endregion //MonoBehaviour
 	
