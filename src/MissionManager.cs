@@ -31,7 +31,10 @@ public class MissionManager : BaseManager
 	{
         base.OnDestroy();
         m_MissionDataConfig = null;
-		m_Instance = null;
+		if (m_Instance == this)
+		{
+			m_Instance = null;
+		}
     }
     
     /// <summary>
@@ -48,8 +51,8 @@ public class MissionManager : BaseManager
 	{
         // Take the instance via the Awake(); this method is called before Start().
         base.Awake();
-        // The first instance wins, and later instances never replace it. OnDestroy clears it for
-        // every instance.
+        // The first instance wins, and later instances never replace it. OnDestroy clears it only
+        // for that instance.
         if (m_Instance == null)
 		{
             m_Instance = this;
@@ -139,8 +142,9 @@ public class MissionManager : BaseManager
 				}
 				else
 				{
-					// Unknown type: the saved data can't be read.
-					m_MissionsList = new Dictionary<int, BaseMission>();
+					// Unknown type: the saved data can't be read, so the missions start again from their
+					// configuration.
+					LoadMissionsConfiguration();
 					return;	
 				}
 

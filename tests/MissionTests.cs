@@ -103,4 +103,29 @@ public class MissionTests : GameTest
 		Assert.Equal("Name4", Missions.GetMissionDescription(l_Slot));
 		Assert.Equal(-1, l_Mission.Slot);
 	}
+
+	[Fact]
+	public void ASecondManagerDestroyedLeavesTheFirstAsTheInstance()
+	{
+		Start(Managers.Mission(1, "QUANTITY_BASED", 1) + Managers.Mission(2, "QUANTITY_BASED", 1) + Managers.Mission(3, "QUANTITY_BASED", 1));
+		MissionManager l_First = Missions;
+
+		Object.Destroy(new GameObject("Copy").AddComponent<MissionManager>().gameObject);
+		Host.Frame();
+
+		Assert.Same(l_First, Missions);
+	}
+
+	[Fact]
+	public void ASavedMissionOfAnUnknownTypeLeavesTheConfiguredMissions()
+	{
+		Start(Managers.Mission(1, "QUANTITY_BASED", 1) + Managers.Mission(2, "QUANTITY_BASED", 1) + Managers.Mission(3, "QUANTITY_BASED", 1));
+		Missions.GetMissionBySaveID(2).Type = (MissionConfig.TYPE)2;
+		ProfileManager.Instance.SaveAllFiles();
+		Host.Reset();
+
+		Managers.Create();
+
+		Assert.Equal(3, Missions.GetMissionCount());
+	}
 }
