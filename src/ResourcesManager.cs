@@ -44,7 +44,8 @@ public class ResourcesManager : MonoBehaviour
             m_Bundle = WWW.LoadFromCacheOrDownload(i_Name, i_Version);
             // Real time is used so the idle timeout ignores Time.timeScale.
             m_TimeToClose = Time.realtimeSinceStartup + BaseOpenedBundleTime;
-            inscriptionQty = 0;
+            // The caller that opens the bundle is its first user.
+            inscriptionQty = 1;
             m_ForcedToClose = false;
         }
 
@@ -229,6 +230,8 @@ public class ResourcesManager : MonoBehaviour
             else
                 i_Success.Invoke(i_BundleName, false);
         }
+
+        m_OpenedBundle[i_BundleName].m_InscriptionQty--;
     }
 
     private void LoadDefaultResource(Type i_Type, Callback<string, Object> i_Callback, string i_LoadID)
@@ -266,7 +269,8 @@ public class ResourcesManager : MonoBehaviour
             yield return 0;
             foreach (var Bundle in m_OpenedBundle)
             {
-                if (Bundle.Value.m_TimeToClose <= Time.realtimeSinceStartup)
+                // A bundle still in use is kept past its deadline.
+                if (Bundle.Value.m_InscriptionQty == 0 && Bundle.Value.m_TimeToClose <= Time.realtimeSinceStartup)
                 {
                     Bundle.Value.m_Bundle.Dispose();
                     m_OpenedBundle.Remove(Bundle.Key);

@@ -196,4 +196,20 @@ public class OptionsStringsAndDataTests : GameTest
 		Assert.IsType<TextAsset>(l_Loaded[0]);
 		Assert.Null(l_Loaded[1]);
 	}
+
+	[Fact]
+	public void ABundleClosedAfterItsLoadOpensAgainForTheNextLoad()
+	{
+		new GameObject().AddComponent<ResourcesManager>();
+		Host.Frame();
+		ResourcesManager.Instance.Add("Info_Inventory", "InfoBundle", 1);
+		List<string> l_Loaded = new List<string>();
+
+		Data.Load("Info", "Inventory", typeof(TextAsset), (i_Id, i_Object) => l_Loaded.Add(i_Id), "first", true);
+		Host.Frame();
+		Data.Load("Info", "Inventory", typeof(TextAsset), (i_Id, i_Object) => l_Loaded.Add(i_Id), "second");
+		Host.RunFrames(2);
+
+		Assert.Equal(new[] { "first", "second" }, l_Loaded);
+	}
 }
