@@ -18,11 +18,15 @@ public class OBBDownloadScreen : AbstractScreen
 		m_Progress = 0;
 		m_Skipping = false;
 		m_Error = false;
+		m_ExpPath = GooglePlayDownloader.GetExpansionFilePath();
 	}
 	protected override void Start ()
 	{
 		base.Start();
-		DisableDownloadScreen();
+		if(GooglePlayDownloader.GetMainOBBPath(m_ExpPath) != null)
+		{
+			DisableDownloadScreen();
+		}
 
 		if(m_Skipping == false)
 		{

@@ -119,14 +119,32 @@ public class ServiceTests : ServiceTest
 	}
 
 	[Fact]
-	public void ObbScreenWithTheDownloaderOffLoadsTheLauncherAtOnce()
+	public void ObbScreenWithTheFilePresentLoadsTheLauncherAtOnce()
 	{
 		GooglePlayDownloader.s_FetchCount = 0;
+		GooglePlayDownloader.s_MainOBBPath = "main.obb";
 		OBBDownloadScreen l_Screen = new GameObject("OBBDownloadScreen").AddComponent<OBBDownloadScreen>();
 		Host.RunFrames(2);
+		GooglePlayDownloader.s_MainOBBPath = null;
 
 		Assert.Equal("ApplicationLauncher", Application.loadedLevelName);
 		Assert.Equal(0, GooglePlayDownloader.s_FetchCount);
+		Assert.True(l_Screen == null);
+	}
+
+	[Fact]
+	public void ObbScreenFetchesTheMissingFileAndLoadsTheLauncherOnceItIsThere()
+	{
+		GooglePlayDownloader.s_FetchCount = 0;
+		OBBDownloadScreen l_Screen = new GameObject("OBBDownloadScreen").AddComponent<OBBDownloadScreen>();
+		Host.RunSeconds(1);
+
+		Assert.Equal((1, ""), (GooglePlayDownloader.s_FetchCount, Application.loadedLevelName));
+		GooglePlayDownloader.s_MainOBBPath = "main.obb";
+		Host.RunSeconds(1);
+		GooglePlayDownloader.s_MainOBBPath = null;
+
+		Assert.Equal("ApplicationLauncher", Application.loadedLevelName);
 		Assert.True(l_Screen == null);
 	}
 

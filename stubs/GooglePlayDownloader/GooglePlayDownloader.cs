@@ -15,8 +15,15 @@ public static class GooglePlayDownloader
 		Debug.Log("[obb] download asked (no downloader)");
 	}
 
+	/// <summary>The device's expansion-file folder.</summary>
+	public static string GetExpansionFilePath()
+	{
+		return "Android/obb";
+	}
+
+	/// <summary>As on the device, the main OBB is looked for in the folder given: none without one.</summary>
 	public static string GetMainOBBPath(string i_ExpansionFilePath)
 	{
-		return s_MainOBBPath;
+		return i_ExpansionFilePath == null ? null : s_MainOBBPath;
 	}
 }
