@@ -291,7 +291,7 @@ public abstract class BaseMission
         SbkSerializer<string>.Write(ao_OutputStream, MissionStringID);
         SbkSerializer<int>.Write(ao_OutputStream, (int)Type);
         SbkSerializer<int>.Write(ao_OutputStream, (int)Group);
-        SbkSerializer<string>.Write(ao_OutputStream, Name);
+        SbkSerializer<string>.Write(ao_OutputStream, name);
         SbkSerializer<string>.Write(ao_OutputStream, description);
         SbkSerializer<string>.Write(ao_OutputStream, m_EarnedDescription);
         SbkSerializer<string>.Write(ao_OutputStream, m_SecretDescription);
@@ -374,7 +374,7 @@ public abstract class BaseMission
             string missionData = string.Empty;
 
             missionData += string.Format("\n\t\t<stringID>{0}</stringID>", SecurityElement.Escape(m_MissionStringID));
-            missionData += string.Format("\n\t\t<name>{0}</name>", SecurityElement.Escape(Name));
+            missionData += string.Format("\n\t\t<name>{0}</name>", SecurityElement.Escape(name));
             missionData += string.Format("\n\t\t<description>{0}</description>", SecurityElement.Escape(description));
             missionData += string.Format("\n\t\t<earneddescription>{0}</earneddescription>", SecurityElement.Escape(m_EarnedDescription));
             missionData += string.Format("\n\t\t<secretDescription>{0}</secretDescription>", SecurityElement.Escape(m_SecretDescription));

@@ -128,4 +128,17 @@ public class MissionTests : GameTest
 
 		Assert.Equal(3, Missions.GetMissionCount());
 	}
+
+	[Fact]
+	public void ConfigSavedOrExportedWithLocalizationOnKeepsTheNameKey()
+	{
+		Start(Managers.Mission(1, "QUANTITY_BASED", 1) + Managers.Mission(2, "QUANTITY_BASED", 1) + Managers.Mission(3, "QUANTITY_BASED", 1));
+		Missions.m_UseLocalization = true;
+
+		Managers.WriteMissionConfig(Managers.Mission(1, "QUANTITY_BASED", 1).Replace("Name1", "id_Mission_Completed"));
+		BaseMission l_Read = new GameObject("Config").AddComponent<MissionConfigXMLResources>().LoadMissionsFromConfigSourceBinary()[0];
+
+		Assert.Equal("id_Mission_Completed", l_Read.ID_Name);
+		Assert.Contains("<name>id_Mission_Completed</name>", l_Read.ConfigData);
+	}
 }
