@@ -409,10 +409,15 @@ public class MissionManager : BaseManager
 		
 		foreach (BaseMission Mission in l_MissionsList)
 		{
+			// The description getters give a secret mission's secret text, so the flag is lifted while
+			// its own texts are translated.
+			bool l_Secret = Mission.Secret;
+			Mission.Secret = false;
 			Mission.Name = LocalizationManager.Instance.GetString(Mission.Name);
 			Mission.Description = LocalizationManager.Instance.GetString(Mission.Description);
 			Mission.EarnedDescription = LocalizationManager.Instance.GetString(Mission.EarnedDescription);
 			Mission.SecretDescription = LocalizationManager.Instance.GetString(Mission.SecretDescription);
+			Mission.Secret = l_Secret;
 		   
 			m_MissionsList.Add( Mission.MissionID, Mission );
 		}

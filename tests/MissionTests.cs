@@ -141,4 +141,14 @@ public class MissionTests : GameTest
 		Assert.Equal("id_Mission_Completed", l_Read.ID_Name);
 		Assert.Contains("<name>id_Mission_Completed</name>", l_Read.ConfigData);
 	}
+
+	[Fact]
+	public void AnUnlockedSecretMissionShowsItsEarnedText()
+	{
+		Start(Managers.Mission(1, "LEVEL_COMPLETION", 1, i_Level: 2).Replace("<secret>false</secret>", "<secret>true</secret>") + Managers.Mission(2, "QUANTITY_BASED", 1) + Managers.Mission(3, "QUANTITY_BASED", 1));
+
+		Missions.Notify(MissionConfig.TYPE.LEVEL_COMPLETION, MissionConfig.GROUP.GLOBAL, new LevelCompletionMissionStruct(2));
+
+		Assert.Equal("Earned1", NotificationManager.Instance.Queue.Peek().m_Description);
+	}
 }
