@@ -59,17 +59,16 @@ public class PersistenceManager : MonoBehaviour
 	{
 		GameObject l_Retreived = null;
 
-		if( m_ObjectDirectory.ContainsKey( Id ) )
+		// An id stored through the object overload is left for RetreiveObject(int).
+		if( m_ObjectDirectory.ContainsKey( Id ) && m_ObjectDirectory[Id] is GameObject )
 		{
-			// Yields null for an id stored through the object overload, and the entry is removed
-			// regardless.
 			l_Retreived =  m_ObjectDirectory[Id] as GameObject;
 			m_ObjectDirectory.Remove( Id );
 
 			l_Retreived.transform.parent = aNewParent;
 		}
 
-		// Null when the id is absent.
+		// Null when the id is absent or holds no GameObject.
 		return l_Retreived;
 	}
 

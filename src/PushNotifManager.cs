@@ -60,7 +60,10 @@ public class PushNotifManager : MonoBehaviour
 	// Cleaning Up
 	void OnDestroy()
 	{
-		m_Instance = null;
+		if(m_Instance == this)
+		{
+			m_Instance = null;
+		}
 	}
 	
 	void Start()
