@@ -213,10 +213,14 @@ public class InputDetectionManager : UnityEngine.MonoBehaviour
     {
         m_BaseTrail             = null;
         m_HUDCamera             = null;
-        m_CallbackCollisionHit  = null;
-        m_CallbackObjectHit     = null;
-        m_CallbackObjectTap     = null;
-        m_Instance              = null;
+        // A second instance that removed itself leaves the live one's singleton and listeners.
+        if (m_Instance == this)
+        {
+            m_CallbackCollisionHit  = null;
+            m_CallbackObjectHit     = null;
+            m_CallbackObjectTap     = null;
+            m_Instance              = null;
+        }
         m_CollisionObjects      = null;
     }
 
@@ -397,6 +401,7 @@ public class InputDetectionManager : UnityEngine.MonoBehaviour
                 m_ObjectRemoveCollision.Remove(m_ObjectRemoveCollision[currObject]);
             }
         }
+        m_ObjectRemoveCollision.Clear();
     }
 
     private void TapCollisionUpdate()
@@ -570,5 +575,7 @@ public class InputDetectionManager : UnityEngine.MonoBehaviour
                 i_ListObjectRemove.Remove(i_ListObjectRemove[currObject]);
             }
         }
+        // An object queued twice is gone after the first; the queue holds nothing for a later frame.
+        i_ListObjectRemove.Clear();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -191,6 +192,30 @@ public class CombatTests : RunTest
 
 		int l_Attack = CurrentUserManager.Instance.CurrentHero.BaseStat.Atk;
 		Assert.Equal((l_Attack, l_Attack), (l_Target.m_Trail, l_Target.m_Tap));
+	}
+
+	/// <summary>A second input manager made during a frame, as the game makes its objects.</summary>
+	static IEnumerator SecondInputManager()
+	{
+		yield return null;
+		new GameObject("InputDetectionManager").AddComponent<InputDetectionManager>();
+	}
+
+	[Fact]
+	public void AnObjectTakenOffTwiceThenPutBackIsHitAndASecondInputManagerLeavesTheFirstOne()
+	{
+		Play();
+		Target l_Target = Place(new Vector3(100f, 100f, 5f));
+		InputDetectionManager.Instance.RemoveInputObject(l_Target);
+		InputDetectionManager.Instance.RemoveInputObject(l_Target);
+		Host.Frame();
+		InputDetectionManager.Instance.AddInputObject(l_Target);
+		Player.StartCoroutine(SecondInputManager());
+		Host.RunFrames(2);
+
+		Slash("50 100 150 100");
+		int l_Attack = CurrentUserManager.Instance.CurrentHero.BaseStat.Atk;
+		Assert.Equal(l_Attack, l_Target.m_Trail);
 	}
 
 	[Fact]
