@@ -136,8 +136,10 @@ public class TimeManager : MonoBehaviour
 			m_TimescaleRecords [i] = null;
 		}
 		m_TimescaleRecords = null;
-		// This clears Instance even when the destroyed object is not the registered one.
-		m_Instance = null;
+		if (m_Instance == this)
+		{
+			m_Instance = null;
+		}
 	}
 	
 	/// <summary>
@@ -247,9 +249,9 @@ public class TimeManager : MonoBehaviour
 	/// <returns>The new completion time.</returns>
 	float SetTimescaleProgressive (float i_DesiredTimescale, float i_Completion)
 	{
-		// Lerp needs a non-zero timeScale to advance completion. When already stopped toward zero,
-		// completion jumps to the end. When leaving zero, a small 0.01 scale is forced and
-		// completion moves a fixed 0.1 per frame until the next branch can take over.
+		// When already stopped toward zero, completion jumps to the end. When leaving zero, a small
+		// 0.01 scale is forced and completion moves a fixed 0.1 per frame until the next branch can
+		// take over.
 		if (Time.timeScale == 0.0f)
 		{
 			if (i_DesiredTimescale == 0.0f)
@@ -268,9 +270,8 @@ public class TimeManager : MonoBehaviour
 		//Set to new timescale smoothly
 		float timescale = Mathf.Lerp (GetPreviousTimescale (), i_DesiredTimescale, i_Completion / GetCurrentRecord ().m_ProgressionLength);
 
-		// When heading to zero, the first non-positive lerp value ends the progression at once, so
-		// the loop never divides by a zero timeScale. Completion 0 is excluded so a step that
-		// starts at zero still runs.
+		// When heading to zero, the first non-positive lerp value ends the progression at once.
+		// Completion 0 is excluded so a step that starts at zero still runs.
 		if (i_Completion > 0.0f && timescale <= 0.0f)
 		{
 			//We are stopping timescale. So it is zero, progression is done
@@ -281,7 +282,7 @@ public class TimeManager : MonoBehaviour
 		//Keep this timescale and increment completion
 		Time.timeScale = timescale;		
 		// Completion advances in real seconds, for the same reason as the duration countdown.
-		return i_Completion + Time.deltaTime * (1.0f / Time.timeScale);
+		return i_Completion + Time.unscaledDeltaTime;
 	}
 	
 	/// <summary>

@@ -149,7 +149,7 @@ public class ServiceTests : ServiceTest
 	}
 
 	[Fact]
-	public void TimescaleRecordsRampAndATimedStopAtZeroEndsAfterItsDuration()
+	public void TimescaleRecordsRampATimedStopAtZeroEndsAfterItsDurationAndARampBackUpMidStopEnds()
 	{
 		TimeManager l_Time = new GameObject("TimeManager").AddComponent<TimeManager>();
 		l_Time.SetTimescale(0.5f);
@@ -164,6 +164,12 @@ public class ServiceTests : ServiceTest
 		Assert.Equal(0f, Time.timeScale);
 		Host.RunSeconds(0.2f);
 		Assert.Equal(2f, Time.timeScale);
+
+		l_Time.StopTime(true, 1f);
+		Host.RunSeconds(0.3f);
+		l_Time.ResetTime(true, 1f);
+		Host.RunSeconds(2f);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
