@@ -73,6 +73,11 @@ public class LightmapsManager : BaseManager
 	private static string m_ConfigPath;
 	
 	/// <summary>
+	/// This frame's move of the main camera in Update, back or forward
+	/// </summary>
+	private float m_Nudge = 0.001f;
+	
+	/// <summary>
 	/// Awake this instance.
 	/// Initializes the static instance if it is not already set, then loads the config.
 	/// </summary>
@@ -103,8 +108,10 @@ public class LightmapsManager : BaseManager
 	{
 		base.OnDestroy();
 		
-		// Cleared even when this object is not the one held in m_Instance.
-		m_Instance = null;
+		if (m_Instance == this)
+		{
+			m_Instance = null;
+		}
 	}
 	
 	/// <summary>
@@ -114,8 +121,9 @@ public class LightmapsManager : BaseManager
 	private void Update()
 	{
 		// Moving the main camera by a tiny amount every frame forces dynamically lit objects to
-		// refresh; it also drifts the camera backwards over time.
-		Camera.main.transform.Translate(Vector3.back * 0.001f);
+		// refresh; the move goes back and forth, so the camera does not drift.
+		Camera.main.transform.Translate(Vector3.back * m_Nudge);
+		m_Nudge = -m_Nudge;
 	}
 	
 	/// <summary>
@@ -129,21 +137,17 @@ public class LightmapsManager : BaseManager
 	{
 		// Check if the a lightmap folder exist for the current level
 		string l_SceneName = Application.loadedLevelName;
-		string l_LightmapDataFilePath	= Path.Combine(m_TargetFolder + "/" + l_SceneName, i_Ambiance.ToString());
-		// The data path is cut at "/Assets" so the project root can be joined with m_TargetFolder,
-		// which itself begins with "/Assets".
-		string l_RootPath = Application.dataPath.Split(new string[]{"/Assets"}, System.StringSplitOptions.None)[0] + l_LightmapDataFilePath;
-		// Resources.Load paths are relative to a Resources folder and carry no extension, so this
-		// differs from the disk path checked below.
+		// Resources.Load paths are relative to a Resources folder and carry no extension; a built
+		// player has its Resources packed, with no project folder on disk.
 		string l_LightmapResourcesPath = "Lightmaps/" + l_SceneName + "/" + i_Ambiance;
 
-		// A scene or ambiance with no lightmap folder keeps its current lightmaps and objects are
-		// not set up.
-		if (Directory.Exists(l_RootPath) == false)
+		// A scene or ambiance with no first lightmap in Resources keeps its current lightmaps and
+		// objects are not set up.
+		if (Resources.Load(l_LightmapResourcesPath + "/LightmapFar-0") == null)
 			return;
 		
-		// Only as many slots as the scene already has are filled; a set on disk with more textures
-		// than that is ignored.
+		// Only as many slots as the scene already has are filled; a set in Resources with more
+		// textures than that is ignored.
 		LightmapData[] l_LightmapArray = LightmapSettings.lightmaps;
 
 		for (int i = 0; i < l_LightmapArray.Length; i++)
@@ -323,7 +327,7 @@ public class LightmapsManager : BaseManager
 		l_LevelConfig.m_AmbianceList.Add((int)i_Ambiance , l_AmbianceConfig);
 		
 		//Save the file again
-		using (FileStream file = File.Open(m_ConfigPath, FileMode.OpenOrCreate))
+		using (FileStream file = File.Open(m_ConfigPath, FileMode.Create))
 		{
 			BinaryFormatter bformatter = new BinaryFormatter();
 			try

@@ -193,17 +193,16 @@ public class ServiceTests : ServiceTest
 	}
 
 	[Fact]
-	public void LightmapsSwitchByAmbianceAndTheConfigIsSavedAndReadBack()
+	public void LightmapsSwitchByAmbianceInABuiltPlayerWithoutMovingTheCameraAndTheConfigIsSavedAndReadBack()
 	{
-		// The editor's layout: dataPath is the Assets folder that holds Resources.
-		Host.DataPath = Path.Combine(m_Temp, "Assets");
+		// A built player's layout: dataPath is the player's data folder, with no project folder.
 		string l_Folder = Path.Combine(Host.DataPath, "Resources", "Lightmaps", "Level_00", "Sunshine");
 		Directory.CreateDirectory(l_Folder);
 		File.WriteAllText(Path.Combine(l_Folder, "LightmapFar-0.asset"), "Texture2D");
 		File.WriteAllText(Path.Combine(l_Folder, "LightmapNear-0.asset"), "Texture2D");
 		Application.LoadLevel("Level_00");
 		Host.Frame();
-		new GameObject("Main Camera").AddComponent<Camera>();
+		Camera l_Camera = new GameObject("Main Camera").AddComponent<Camera>();
 		DynamicLightmapShaman l_Lit = new GameObject("Rock").AddComponent<DynamicLightmapShaman>();
 		LightmapsManager l_Manager = new GameObject("LightmapsManager").AddComponent<LightmapsManager>();
 		LightmapSettings.lightmaps = new LightmapData[1];
@@ -212,6 +211,8 @@ public class ServiceTests : ServiceTest
 		Assert.Null(LightmapSettings.lightmaps[0]);
 		l_Manager.LoadLightMap(LIGHTMAP_AMBIANCE.Sunshine);
 		Assert.Equal(("LightmapFar-0", "LightmapNear-0"), (LightmapSettings.lightmaps[0].lightmapFar.name, l_Lit.m_LightmapData.lightmapNear.name));
+		Host.RunFrames(60);
+		Assert.InRange(l_Camera.transform.position.z, -0.001f, 0f);
 
 		LightmapsManager.SaveCurrentConfig("Level_00", LIGHTMAP_AMBIANCE.Sunshine);
 		Object.Destroy(l_Manager.gameObject);
