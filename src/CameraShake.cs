@@ -92,7 +92,8 @@ public class CameraShake : MonoBehaviour {
 
     public void Stop()
     {
-        m_Duration	= 0;
+        m_Transform.localPosition -= m_Offset;
+        m_Duration	= m_InitialDuration;
         m_Offset	= Vector3.zero;
         StopCoroutine("OnUpdate");
     }
@@ -109,6 +110,7 @@ public class CameraShake : MonoBehaviour {
 
     public void Shake(float i_delay) 
     {
+        Stop();
         m_InitialPos    = m_Transform.localPosition;
         m_Duration      = i_delay;
         StartCoroutine("OnUpdate");
@@ -116,6 +118,7 @@ public class CameraShake : MonoBehaviour {
 
     public void Shake(float i_delay, Vector3 i_Force) 
     {
+        Stop();
         m_InitialPos        = m_Transform.localPosition;
         m_Duration          = i_delay;
         m_Force.x           = i_Force.x;

@@ -278,6 +278,27 @@ public class CombatTests : RunTest
 	}
 
 	[Fact]
+	public void AShakeRestartedOrStoppedMidwayPutsTheCameraBackAndTheNextHitShakesItAgain()
+	{
+		Play();
+		CameraShake l_Shake = Camera.main.GetComponent<CameraShake>();
+		Vector3 l_Start = l_Shake.transform.localPosition;
+		Player.HandleHit(10, ENEMY.MeleeSolider);
+		Host.RunFrames(3);
+		l_Shake.Shake(0.2f);
+		Host.RunSeconds(1);
+		Assert.Equal(l_Start, l_Shake.transform.localPosition);
+
+		Player.HandleHit(10, ENEMY.MeleeSolider);
+		Host.RunFrames(3);
+		l_Shake.Stop();
+		Assert.Equal(l_Start, l_Shake.transform.localPosition);
+		Player.HandleHit(10, ENEMY.MeleeSolider);
+		Host.Frame();
+		Assert.NotEqual(l_Start, l_Shake.transform.localPosition);
+	}
+
+	[Fact]
 	public void DamageIsCutByDefenceThenByTheResistanceOfTheEnemysType()
 	{
 		Play();
