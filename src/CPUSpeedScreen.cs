@@ -42,7 +42,7 @@ public class CPUSpeedScreen : BaseScreen
 		// Objects start 10 lower in z, and each one sits 0.2 further along. With 100 instances
 		// they span 20 units.
 		mRefPosition.z -= 10;
-		mQuat = new Quaternion();
+		mQuat = Quaternion.identity;
 	}
 
 	protected override void StateIntroEnter ()

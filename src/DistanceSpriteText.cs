@@ -48,6 +48,14 @@ public class DistanceSpriteText : MonoBehaviour {
 			UpdateDisplayDistance(LevelManager.Instance.PlayerDistTraveled / 1000f);	
 		}
 	}
+	
+	/// <summary>
+	/// Stops listening to the distance run: the event is static and outlives this text.
+	/// </summary>
+	private void OnDestroy()
+	{
+		LevelManager.DistanceRun -= new Callback<float>(UpdateDisplayDistance);
+	}
 	#endregion
 
 	#region PRIVATE METHODS

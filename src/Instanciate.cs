@@ -35,7 +35,7 @@ public GameObject mTestPrefab;
 	/// </summary>
 	void fillwithobjects()
 	{
-		mQuat = new Quaternion();
+		mQuat = Quaternion.identity;
 		mRefPosition = new Vector3();
 
 		for (int i = 0 ; i < mInstanceCount ; i++)
