@@ -184,6 +184,7 @@ public class CombatTests : RunTest
 		Play();
 		Host.RunSeconds(2);
 		Target l_Target = Place(new Vector3(100f, 100f, 5f));
+		Assert.Equal(0.75f, InputDetectionManager.Instance.Trail.transform.Find("Trail").GetComponent<TrailRenderer>().startWidth);
 
 		Slash("50 100 150 100");
 		Assert.Equal(PlayerDragon.PlayerState.Attack, Dragon.m_CurrentState);
