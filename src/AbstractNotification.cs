@@ -8,7 +8,7 @@ public abstract class AbstractNotification : AbstractMoveButtonScreen
 {
 	protected enum State
 	{
-		STATE_IDLE = 2
+		STATE_IDLE = (int)GameplayStates.Idle
 	}
 
 	public SpriteText m_Description;

@@ -12,11 +12,11 @@ public class BasePopup : AbstractPopup
 	/// </summary>
 	public static class AnimeState
 	{
-		public const int IDLE = 2;
-		public const int OUT = 3;
+		public const int IDLE = (int)GameplayStates.Idle;
+		public const int OUT = (int)GameplayStates.Out;
 	}
 
-	protected const int STATE_IDLE = 2;
+	protected const int STATE_IDLE = (int)GameplayStates.Idle;
 
 	/// <summary>
 	/// Run when the back key is pressed while this popup is on top.
