@@ -61,7 +61,7 @@ public class MissionNotification : AbstractNotification
         base.Awake();
 
         // Kept across scene loads so a notification can finish sliding after a scene change.
-        DontDestroyOnLoad((Object)this);
+        DontDestroyOnLoad(this);
 
         // All renderers start hidden.
         foreach (GameObject gameobject in m_RendererContainers)
