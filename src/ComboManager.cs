@@ -45,15 +45,14 @@ public class ComboManager : BaseManager
 
     protected override void Awake()
     {
-        // The casts use Unity's equality, so a destroyed instance counts as null and a new one
-        // takes its place.
-        if ((UnityEngine.Object)mInstance == (UnityEngine.Object)null)
+        // Unity's equality makes a destroyed instance count as null, so a new one takes its place.
+        if (mInstance == null)
         {
             //如果Instance实例为null则把本实例赋给它
             mInstance = this;
         }
-        else if ((UnityEngine.Object)mInstance != (UnityEngine.Object)null &&
-            (UnityEngine.Object)mInstance != (UnityEngine.Object)this)
+        else if (mInstance != null &&
+            mInstance != this)
         {
             //如果实例已存在并且不是本实例则销毁本对象。
             GameObject.Destroy(this);
