@@ -190,13 +190,13 @@ public class ItemPartDisplay : MonoBehaviour {
 			m_TotalParts = CurrentUserManager.Instance.m_RefCurrentHero.Length;
 			for(iCpt=0; iCpt < m_TotalParts; ++iCpt)
 			{
-				InfoStatPlayer iTmp = InfoStatPlayer.ReadStats(CurrentUserManager.Instance.m_RefCurrentHero[iCpt]);
-				iTmp.GenerateBaseStat();
+				InfoStatPlayer iHeroInfo = InfoStatPlayer.ReadStats(CurrentUserManager.Instance.m_RefCurrentHero[iCpt]);
+				iHeroInfo.GenerateBaseStat();
 				// GetStateItem compares against CurrentHero.BaseStat, so it is regenerated before
 				// each comparison.
 				CurrentUserManager.Instance.CurrentHero.GenerateBaseStat();
 				
-				if (GetStateItem(null, iTmp) == PART_STATE.EQUIPED)
+				if (GetStateItem(null, iHeroInfo) == PART_STATE.EQUIPED)
 				{
 					m_CurrentPart = iCpt;
 					break;
@@ -483,9 +483,9 @@ public class ItemPartDisplay : MonoBehaviour {
 		{
 			// Riders are switched immediately by nation, since that is what GetStateItem uses to
 			// mark one EQUIPED.
-			InfoStatPlayer iTmp = InfoStatPlayer.ReadStats(CurrentUserManager.Instance.m_RefCurrentHero[m_CurrentPart]);
-			iTmp.GenerateBaseStat();
-			CurrentUserManager.Instance.ChangeHeroInfo(iTmp.BaseStat.Nation);
+			InfoStatPlayer iHeroInfo = InfoStatPlayer.ReadStats(CurrentUserManager.Instance.m_RefCurrentHero[m_CurrentPart]);
+			iHeroInfo.GenerateBaseStat();
+			CurrentUserManager.Instance.ChangeHeroInfo(iHeroInfo.BaseStat.Nation);
 		}
 
 		ValidStateButtons();
@@ -528,9 +528,9 @@ public class ItemPartDisplay : MonoBehaviour {
 		}
 		else
 		{
-			InfoStatPlayer iTmp = InfoStatPlayer.ReadStats(CurrentUserManager.Instance.m_RefCurrentHero[m_CurrentPart]);
-			iTmp.GenerateBaseStat();
-			CurrentUserManager.Instance.ChangeHeroInfo(iTmp.BaseStat.Nation);
+			InfoStatPlayer iHeroInfo = InfoStatPlayer.ReadStats(CurrentUserManager.Instance.m_RefCurrentHero[m_CurrentPart]);
+			iHeroInfo.GenerateBaseStat();
+			CurrentUserManager.Instance.ChangeHeroInfo(iHeroInfo.BaseStat.Nation);
 		}
 
 		ValidStateButtons();

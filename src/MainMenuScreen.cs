@@ -27,7 +27,7 @@ public class MainMenuScreen: UIScreen
 	
 	private LightProbes m_LightProbe;
 	
-	private string m_LocQuitTitle = "Quit_Confirmation";
+	private string m_LocQuitMessage = "Quit_Confirmation";
 
 	private string m_PathLight = "LightProbes";
 	private string m_NameLight = "LightProbesMenu";
@@ -179,7 +179,7 @@ public class MainMenuScreen: UIScreen
 	public void OnQuitGame()
 	{
 		// Empty title and localized message. The YES/NO labels are passed as literal strings.
-		PopupManager.SetInfoConfirm l_info = new PopupManager.SetInfoConfirm(string.Empty, LocalizationManager.Instance.GetString(m_LocQuitTitle), OnQuitYes, OnQuitNo, "YES", "NO");
+		PopupManager.SetInfoConfirm l_info = new PopupManager.SetInfoConfirm(string.Empty, LocalizationManager.Instance.GetString(m_LocQuitMessage), OnQuitYes, OnQuitNo, "YES", "NO");
 			
 		PopupManager.Instance.ShowGenericPopup( POPUP.ConfirmPopup, l_info );
 	}

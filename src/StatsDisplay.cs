@@ -66,12 +66,12 @@ public class StatsDisplay : MonoBehaviour {
 	{
 		if (m_Stats_From_Player)
 		{
-			GlobalStat i_Stat = CurrentUserManager.Instance.CurrentHero.GenerateBaseStat();
+			GlobalStat l_Stat = CurrentUserManager.Instance.CurrentHero.GenerateBaseStat();
 			
-			m_Health_Text.Text = i_Stat.Hp.ToString();
-			m_Sword_Text.Text = i_Stat.Atk.ToString();
+			m_Health_Text.Text = l_Stat.Hp.ToString();
+			m_Sword_Text.Text = l_Stat.Atk.ToString();
 			// Def is multiplied by 100 for display, e.g. 0.25 shows as 25.
-			m_Shield_Text.Text = (i_Stat.Def * 100).ToString("G7");
+			m_Shield_Text.Text = (l_Stat.Def * 100).ToString("G7");
 		}
 		else if (m_PartItem != null)
 		{
