@@ -14,7 +14,7 @@ public class StyleSheet : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Lays the sheet out again for its camera; recursive, the sheets below follow it.
+	/// Recursive: hands this sheet's camera to every sheet below it. Otherwise it does nothing.
 	/// </summary>
 	public void ResetStyleSheet(bool i_Recursive)
 	{

@@ -21,7 +21,7 @@ public class ThreeButtonPopup : BasePopup
 
     #region CallbackStandardFunctions
     /// <summary>
-    /// Unlike the other popups, no Android back handler is registered here.
+    /// No Android back handler is registered, so back does not close this popup.
     /// </summary>
     protected override void OnDestroy()
     {
