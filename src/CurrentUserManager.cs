@@ -508,7 +508,7 @@ public class CurrentUserManager : MonoBehaviour
             {
                 // Fields must be written in exactly the order LoadGame reads them. Changing the
                 // order or the version number breaks existing saves.
-                DravatroSerialization.DravatroSerializer<int>.Write(ao_OutputStream, 4);
+                DravatroSerialization.DravatroSerializer<int>.Write(ao_OutputStream, ApplicationConfig.m_VersionUserSaveGame);
 
                 DravatroSerialization.DravatroSerializer<string>.Write(ao_OutputStream, m_SessionId);
                 DravatroSerialization.DravatroSerializer<UInt64>.Write(ao_OutputStream, m_RowVersion);
@@ -566,7 +566,7 @@ public class CurrentUserManager : MonoBehaviour
             /// <param name="ao_OutputStream">Destination stream</param>
             public void SaveGameGlobal(BinaryWriter ao_OutputStream)
             {
-                DravatroSerialization.DravatroSerializer<int>.Write(ao_OutputStream, 4);  
+                DravatroSerialization.DravatroSerializer<int>.Write(ao_OutputStream, ApplicationConfig.m_VersionUserSaveGame);  
 
                 //Write info
                 DravatroSerialization.DravatroSerializer<string>.Write(ao_OutputStream, m_UserName);
@@ -691,7 +691,7 @@ public class CurrentUserManager : MonoBehaviour
             {
                 // The format is the version, then the slot count, then each slot, which is the
                 // order LoadGameInventory expects.
-                DravatroSerialization.DravatroSerializer<int>.Write(ao_OutputStream, 4);
+                DravatroSerialization.DravatroSerializer<int>.Write(ao_OutputStream, ApplicationConfig.m_VersionUserSaveGame);
 
 
                 m_CountUpgradable = m_UpgradableItems.Count;

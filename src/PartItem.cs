@@ -30,9 +30,9 @@ public class PartItem : AbstractStatInfo
 	
 	public override void WriteBinary (BinaryWriter aOutput)
 	{
-		// Always writes the current format version, 10, followed by every field. A new field must
-		// go at the end, under the next version number and a matching version gate in ReadBinary.
-		SbkSerializer<int>.Write(aOutput, 10);
+		// Always writes the current format version, m_VersionConfigStat, followed by every field. A new
+		// field must go at the end, under the next version number and a matching version gate in ReadBinary.
+		SbkSerializer<int>.Write(aOutput, ApplicationConfig.m_VersionConfigStat);
 		SbkSerializer<int>.Write(aOutput, (int)m_InfoStat.m_Nation);
 		SbkSerializer<float>.Write(aOutput, m_InfoStat.m_Hp);
 		SbkSerializer<int>.Write(aOutput, m_InfoStat.m_Atk);
