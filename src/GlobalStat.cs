@@ -324,10 +324,10 @@ public class GlobalStat : ISbkSerializable
 	public ISbkSerializable ReadBinary (BinaryReader aInput)
 	{
 		SbkSerializer<int>.Read(aInput, out m_Version);
-		int j;
+		int nation;
 		// The cast is unchecked: an int outside the enum range yields a NATION value with no name.
-		SbkSerializer<int>.Read(aInput, out j);
-		m_Nation = (NATION)j;
+		SbkSerializer<int>.Read(aInput, out nation);
+		m_Nation = (NATION)nation;
 		SbkSerializer<float>.Read(aInput, out m_Hp);
 		SbkSerializer<int>.Read(aInput, out m_Atk);
 		SbkSerializer<float>.Read(aInput, out m_Def);

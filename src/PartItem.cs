@@ -93,10 +93,10 @@ public class PartItem : AbstractStatInfo
 			SbkSerializer<string>.Read(aInput, out m_IdName);
 			SbkSerializer<int>.Read(aInput, out m_UpgradeLevel);
 			
-			int tmp2;
-			SbkSerializer<int>.Read(aInput, out tmp2);
+			int typeItem;
+			SbkSerializer<int>.Read(aInput, out typeItem);
 			// The cast is unchecked, so an unknown int gives an unnamed TYPEITEM value.
-			m_TypeItem = (TYPEITEM)tmp2;
+			m_TypeItem = (TYPEITEM)typeItem;
 
 		}
 		

@@ -57,17 +57,17 @@ public class UpgradableItem : ISbkSerializable
 	
 	
 	/// <summary>
-	/// If nothing is possessed (level -1), this falls back to level 0. With no level 0 either, p1
+	/// If nothing is possessed (level -1), this falls back to level 0. With no level 0 either, part
 	/// is null and reading m_InfoStat throws.
 	/// </summary>
 	public GlobalStat GetStatsToAdd()
 	{
-		PartItem p1 =  GetPartItem(GetCurrentUpgrade());
-		if(p1 == null)
+		PartItem part =  GetPartItem(GetCurrentUpgrade());
+		if(part == null)
 		{
-			p1 = GetPartItem(0);
+			part = GetPartItem(0);
 		}
-		return p1.m_InfoStat;
+		return part.m_InfoStat;
 	}
 	
 	/// <summary>
@@ -228,12 +228,12 @@ public class UpgradableItem : ISbkSerializable
 	
 	public ISbkSerializable ReadBinary (BinaryReader aInput)
 	{
-		int tmp;
-		SbkSerializer<int>.Read(aInput, out tmp);
-		m_TypeItem = (PartItem.TYPEITEM)tmp;
-		int tmp2;
-		SbkSerializer<int>.Read(aInput, out tmp2);
-		m_Nation = (GlobalStat.NATION)tmp2;
+		int typeItem;
+		SbkSerializer<int>.Read(aInput, out typeItem);
+		m_TypeItem = (PartItem.TYPEITEM)typeItem;
+		int nation;
+		SbkSerializer<int>.Read(aInput, out nation);
+		m_Nation = (GlobalStat.NATION)nation;
 		
 		SbkSerializer<bool>.Read(aInput, out m_Locked);
         // The count comes from the stream. Zero or a negative value yields an empty list.
