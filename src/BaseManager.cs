@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the game's managers. Subclasses override Awake and OnDestroy and call the base first
-/// (ComboManager calls it last); nothing is shared yet.
+/// Base of the game's managers: Awake and OnDestroy are virtual so that each manager can override
+/// them; the base itself does nothing.
 /// </summary>
 public class BaseManager : MonoBehaviour
 {
