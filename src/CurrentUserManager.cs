@@ -448,13 +448,9 @@ public class CurrentUserManager : MonoBehaviour
 
             public InfoStatPlayer SelectHeroInfo(GlobalStat.NATION i_Nation)
             {
-                InfoStatPlayer info;
-
                 // m_RefCurrentHero is indexed by the nation's integer value, so its entries must
                 // follow the enum order.
-                info = InfoStatPlayer.ReadStats(m_RefCurrentHero[(int)i_Nation]);
-
-                return info;
+                return InfoStatPlayer.ReadStats(m_RefCurrentHero[(int)i_Nation]);
             }
 
             public string SelectHeroDisplay(GlobalStat.NATION i_Nation)

@@ -33,12 +33,9 @@ public class LevelCompletionMission : BaseMission
         // Callers must pass a LevelCompletionMissionStruct. Any other type makes the cast null,
         // and reading Level then throws.
         int levelComplete = (i_Struct as LevelCompletionMissionStruct).Level;
-        bool bUnlock = false;
 		if( m_SpecifiedLevel == 0 || levelComplete == m_SpecifiedLevel )
         {
-            bUnlock = true;
-            if (bUnlock)
-                UnlockMission();
+            UnlockMission();
         }
     }
 
