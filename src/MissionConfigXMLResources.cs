@@ -199,25 +199,25 @@ public class MissionConfigXMLResources : BaseMissionConfig
 				DravatroSerializer<int>.Read( _reader, ref typei );
 				MissionConfig.TYPE type = (MissionConfig.TYPE)typei;
 				
-				BaseMission newAchievement = null;
+				BaseMission newMission = null;
 				// Only the type says how to read the data that follows. An unknown type therefore
 				// ends the load with the missions read so far.
 				switch( type )
 				{
 				case MissionConfig.TYPE.LEVEL_COMPLETION:
-					newAchievement = new LevelCompletionMission();
+					newMission = new LevelCompletionMission();
 					break;
 				case MissionConfig.TYPE.QUANTITY_BASED:
-					newAchievement = new QuantityBasedMission();
+					newMission = new QuantityBasedMission();
 					break;
 				default:
 					// Unknown type: stop reading.
 					return l_MissionsList;
 				}
 
-			    newAchievement.LoadBinaryConfiguration( _reader );
+			    newMission.LoadBinaryConfiguration( _reader );
 
-			    l_MissionsList.Add(newAchievement);
+			    l_MissionsList.Add(newMission);
 			}
 		}
 		
@@ -231,17 +231,17 @@ public class MissionConfigXMLResources : BaseMissionConfig
     /// Writes the count, then for each mission its type int and its config, encrypted into i_path.
     /// FileMode.Create replaces any existing file.
     /// </summary>
-    public static void SaveBinary(List<BaseMission> m_MissionsList, string i_path)
+    public static void SaveBinary(List<BaseMission> i_MissionsList, string i_path)
     {
 		MemoryStream temp = new MemoryStream();
 		using( BinaryWriter _writer = new BinaryWriter(temp) )
 		{
-			DravatroSerializer<int>.Write( _writer, m_MissionsList.Count );
-			for( int i = 0; i < m_MissionsList.Count; i++ )
+			DravatroSerializer<int>.Write( _writer, i_MissionsList.Count );
+			for( int i = 0; i < i_MissionsList.Count; i++ )
 			{
 				// Type of the mission, needed to recreate it on load.
-				DravatroSerializer<int>.Write( _writer, (int)m_MissionsList[i].Type );
-				m_MissionsList[i].SaveBinaryConfiguration(_writer);	
+				DravatroSerializer<int>.Write( _writer, (int)i_MissionsList[i].Type );
+				i_MissionsList[i].SaveBinaryConfiguration(_writer);	
 			}
 
 			// Rewind so Encrypt reads from the first byte. This must stay inside the using,

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class OBBDownloadScreen : AbstractScreen
 {
-	float m_Progress;
+	float m_CheckTimer;
 	bool m_Skipping;
 	bool m_Error;
 	string m_ExpPath;
@@ -15,7 +15,7 @@ public class OBBDownloadScreen : AbstractScreen
 	protected override void Awake ()
 	{
 		base.Awake();
-		m_Progress = 0;
+		m_CheckTimer = 0;
 		m_Skipping = false;
 		m_Error = false;
 		m_ExpPath = GooglePlayDownloader.GetExpansionFilePath();
@@ -30,7 +30,7 @@ public class OBBDownloadScreen : AbstractScreen
 
 		if(m_Skipping == false)
 		{
-			m_Progress = 0;
+			m_CheckTimer = 0;
 			if(m_Error == false)
 			{
 				GooglePlayDownloader.FetchOBB();
@@ -54,12 +54,12 @@ public class OBBDownloadScreen : AbstractScreen
 		
 		if(m_Skipping == false)
 		{		
-			m_Progress += Time.deltaTime;
+			m_CheckTimer += Time.deltaTime;
 			// Checks for the main OBB path every 0.5 s rather than every frame. Once the path is
 			// found, the launcher scene loads and checking stops.
-			if(m_Progress >= 0.5f)
+			if(m_CheckTimer >= 0.5f)
 			{
-				m_Progress = 0;
+				m_CheckTimer = 0;
 				if(GooglePlayDownloader.GetMainOBBPath(m_ExpPath) != null)
 				{
 					DisableDownloadScreen();

@@ -122,33 +122,33 @@ public class QuantityBasedMission : BaseMission
     {
         get 
         {
-            string obj = string.Empty;
+            string comparison = string.Empty;
             switch (m_SpecifiedObjective)
             {
                 case MissionConfig.OBJECTIVE.EQUAL:
-                    obj = " == ";
+                    comparison = " == ";
                     break;
                 case MissionConfig.OBJECTIVE.EQUAL_LESS:
-                    obj = " <= ";
+                    comparison = " <= ";
                     break;
                 case MissionConfig.OBJECTIVE.EQUAL_MORE:
-                    obj = " >= ";
+                    comparison = " >= ";
                     break;
                 case MissionConfig.OBJECTIVE.LESS:
-                    obj = " < ";
+                    comparison = " < ";
                     break;
                 case MissionConfig.OBJECTIVE.MORE:
-                    obj = " > ";
+                    comparison = " > ";
                     break;
             }
 
             if (m_SpecifiedLevel > 0)
             {
-                return string.Format("{0} | {1} {2} {3} in LEVEL {4} ", Type.ToString(), m_SpecifiedItem, obj, m_SpecifiedQuantity, m_SpecifiedLevel);
+                return string.Format("{0} | {1} {2} {3} in LEVEL {4} ", Type.ToString(), m_SpecifiedItem, comparison, m_SpecifiedQuantity, m_SpecifiedLevel);
             }
             else
             {
-                return string.Format("{0} | {1} {2} {3} ", Type.ToString(), m_SpecifiedItem, obj, m_SpecifiedQuantity);
+                return string.Format("{0} | {1} {2} {3} ", Type.ToString(), m_SpecifiedItem, comparison, m_SpecifiedQuantity);
             }
         }
     }
