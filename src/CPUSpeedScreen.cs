@@ -181,8 +181,8 @@ public class CPUSpeedScreen : BaseScreen
 	{
 		for(int index = 0; index < mInstanceCount; index++)
 		{
-			Object obj = Instantiate(mTestPrefab, mRefPosition, mQuat);
-			oShereList.Add((obj as GameObject).transform);
+			Object instance = Instantiate(mTestPrefab, mRefPosition, mQuat);
+			oShereList.Add((instance as GameObject).transform);
 			mRefPosition.z += .2f;
 		}
 	}		

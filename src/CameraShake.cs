@@ -54,7 +54,7 @@ public class CameraShake : MonoBehaviour {
         m_Offset    = Vector3.zero;
     }
 
-    public float Delay
+    public float Duration
     {
         set
         {
@@ -108,19 +108,19 @@ public class CameraShake : MonoBehaviour {
         StartCoroutine("OnUpdate");
     }
 
-    public void Shake(float i_delay) 
+    public void Shake(float i_Duration) 
     {
         Stop();
         m_InitialPos    = m_Transform.localPosition;
-        m_Duration      = i_delay;
+        m_Duration      = i_Duration;
         StartCoroutine("OnUpdate");
     }
 
-    public void Shake(float i_delay, Vector3 i_Force) 
+    public void Shake(float i_Duration, Vector3 i_Force) 
     {
         Stop();
         m_InitialPos        = m_Transform.localPosition;
-        m_Duration          = i_delay;
+        m_Duration          = i_Duration;
         m_Force.x           = i_Force.x;
         m_Force.y           = i_Force.y;        
         m_Force.z           = i_Force.z;

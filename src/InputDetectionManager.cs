@@ -427,10 +427,10 @@ public class InputDetectionManager : UnityEngine.MonoBehaviour
     }
 
     // used to set trail
-    public void SetTrail(float i_StartWidth, float i_EndWith)
+    public void SetTrail(float i_StartWidth, float i_EndWidth)
     {
         m_SourceTrail.startWidth = i_StartWidth;
-        m_SourceTrail.endWidth = i_EndWith;
+        m_SourceTrail.endWidth = i_EndWidth;
     }
 
     private void RenderTrail()

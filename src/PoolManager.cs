@@ -30,7 +30,7 @@ public class PoolManager : MonoBehaviour
 	/// <summary>
 	/// Loads `category/name` and makes i_Count inactive copies. The count travels as the load id.
 	/// </summary>
-	public void AddPrefabToPool(string i_Category, string i_Name, object i_Unknown, int i_Count)
+	public void AddPrefabToPool(string i_Category, string i_Name, object i_Unused, int i_Count)
 	{
 		Data.Load(i_Category, i_Name, typeof(GameObject), OnPrefabLoaded, i_Count.ToString());
 	}
