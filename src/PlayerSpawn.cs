@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// All its behaviour comes from RandomAnimState, whose code lies outside these files.
+/// All its behaviour comes from RandomAnimState.
 /// </summary>
 public class PlayerSpawn : RandomAnimState
 {

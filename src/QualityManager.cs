@@ -26,7 +26,6 @@ public class QualityManager : MonoBehaviour
 	public float TimeProcess { get; set; }
 	public CPUQualitySet CurrentCPUQuality { get; set; }
 	public GPUQualitySet CurrentGPUQuality { get; set; }
-	// Nothing is rendered, so the shader LOD is only kept.
 	public int ShaderLevel { get; private set; }
 
 	void Awake()
