@@ -403,7 +403,7 @@ public class QualityTests : ServiceTest
 	}
 }
 
-public class RemainingScreenTests : ServiceTest
+public class LevelListAndPopupTests : ServiceTest
 {
 	[Fact]
 	public void LevelScreenPoolsItsRowsShowsItsTitleAndBackFreesThePool()
