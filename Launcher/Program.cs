@@ -36,7 +36,7 @@ public static class Program
 		return 0;
 	}
 
-	/// <summary>The root objects of the open popups (top last) or, with none open, of the screens.</summary>
+	/// <summary>The top popup's root object or, with no popup open, the screens' root objects.</summary>
 	public static List<GameObject> Targets()
 	{
 		List<GameObject> l_Popups = Host.Roots.Where(o => o.GetComponent<BasePopup>() != null).ToList();

@@ -22,8 +22,8 @@ namespace UnityEngine
 			get { return Directory.CreateDirectory(Host.PersistentDataPath).FullName; }
 		}
 
-		// Scene files are not written: the load, at the start of the next frame, only destroys
-		// what is not kept and sends OnLevelWasLoaded.
+		// Scene files are not written: the load, at the start of the next frame, destroys what is
+		// not kept, makes the objects registered for that scene and sends OnLevelWasLoaded.
 		public static void LoadLevel(string i_Name)
 		{
 			LoadLevelAsync(i_Name);
